@@ -1,0 +1,19 @@
+/*
+ * Neither property raises PropertyChanged, so the view sees each as it is at binding time.
+ */
+using Elvira.LorveRen.PresentationLayer.TopoService.Logic;
+using System.Collections.ObjectModel;
+
+namespace Elvira.LorveRen.PresentationLayer.TopoService.Host
+{
+    public class SelectMeasurementToImportViewModel : ViewModel
+    {
+        #region Properties
+
+        public ObservableCollection<MeasurementInfo> Measurements { get; set; }
+
+        public MeasurementInfo SelectedMeasurement { get; set; }
+
+        #endregion
+    }
+}

@@ -1,0 +1,13 @@
+/*
+ * Plain id, code and name for a colour, which MaterialColorDataModel points to through its
+ * ColorId.
+ */
+namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
+{
+    public class ColorDataModel
+    {
+        public int Id { get; set; }
+        public string Code { get; set; }
+        public string Name { get; set; }
+    }
+}

@@ -1,0 +1,30 @@
+namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
+{
+    /// <summary>
+    /// Refraction and keratometry values from an import; each is null when the source did not
+    /// provide it.
+    /// </summary>
+    public class ImportTopographicMeasurementRefractionModel
+    {
+        public decimal? Sphere { get; set; }
+
+        public decimal? Cylinder { get; set; }
+
+        public int? Axis { get; set; }
+
+        public decimal? Vertex { get; set; }
+
+        public decimal? CorneaDiameter { get; set; }
+
+        /// <summary>
+        /// Doubles here, while the other values are decimals.
+        /// </summary>
+        public double? FlatK { get; set; }
+
+        public double? SteepK { get; set; }
+
+        public int? FlatAngle { get; set; }
+
+        public int? SteepAngle { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+/*
+ * Gives a lens definition parameter's name in one language, keyed by parameter id and language id.
+ */
+namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
+{
+    public class LensDefinitionParameterTranslationDataModel
+    {
+        public int LensDefinitionParameterId { get; set; }
+        public int TranslateLanguageId { get; set; }
+        public string Name { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+/*
+ * Plain id, code and name for one lens engraving.
+ */
+namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
+{
+    public class LensEngravingDataModel
+    {
+        public int Id { get; set; }
+        public string Code { get; set; }
+        public string Name { get; set; }
+    }
+}

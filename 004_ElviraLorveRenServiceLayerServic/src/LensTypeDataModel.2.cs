@@ -1,0 +1,12 @@
+namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
+{
+    /// <summary>
+    /// Lens type code lookup.
+    /// </summary>
+    public class LensTypeDataModel
+    {
+        public int Id { get; set; }
+
+        public string Code { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+/*
+ * Plain id and code for one lens type.
+ */
+namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
+{
+    public class LensTypeDataModel
+    {
+        public int Id { get; set; }
+        public string Code { get; set; }
+    }
+}

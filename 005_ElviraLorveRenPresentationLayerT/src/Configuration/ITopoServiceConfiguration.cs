@@ -1,0 +1,11 @@
+/*
+ * Exposes the service address and login stored by TopoServiceConfigurationSection as read-write
+ * values.
+ */
+namespace Elvira.LorveRen.PresentationLayer.TopoService.Configuration {
+    public interface ITopoServiceConfiguration {
+        string ServiceUrl { get; set; }
+        string UserName { get; set; }
+        string Password { get; set; }
+    }
+}
