@@ -7,6 +7,10 @@ using System.Collections.Generic;
 
 namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
 {
+    /// <summary>
+    /// Carries the signed-in user's identity, security token, roles and current language and
+    /// optician selection, so one call can return the whole session context.
+    /// </summary>
     public class AuthenticatedUserDataModel
     {
         public int UserId { get; set; }

@@ -4,6 +4,10 @@
  */
 namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
 {
+    /// <summary>
+    /// Binocular vision measurements for one client at one optician. Every value is nullable, so a
+    /// test that was not done stays null instead of reading as zero.
+    /// </summary>
     public class BinoculairMeasurementDataModel
     {
         public int Id { get; set; }
@@ -13,6 +17,7 @@ namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
         /// The distance and near cover-test values are each paired with a nullable type id in the
         /// next property; the two are independent, so a value may be set without its type or the
         /// other way round.
+        /// Pairs with the prism value above it; both are nullable and set independently.
         /// </summary>
         public decimal? PrismaCoverTestDistance { get; set; }
         public int? PrismaCoverTestDistanceTypeId { get; set; }

@@ -7,6 +7,10 @@ using System;
 
 namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
 {
+    /// <summary>
+    /// An optician's client. BirthDate and GenderId are nullable, so a client record can exist
+    /// without them.
+    /// </summary>
     public class ClientDataModel
     {
         public int Id { get; set; }
@@ -18,6 +22,7 @@ namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
         /// <summary>
         /// Left and right baseline measurement ids are separate nullables, so either eye may have a
         /// baseline without the other.
+        /// Optional link to the topographic measurement used as baseline for each eye.
         /// </summary>
         public int? LeftBaseLineTopographicMeasurementId { get; set; }
         public int? RightBaseLineTopographicMeasurementId { get; set; }

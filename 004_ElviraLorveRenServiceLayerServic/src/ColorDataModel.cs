@@ -4,6 +4,9 @@
  */
 namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
 {
+    /// <summary>
+    /// Colour lookup entry with a code and a display name.
+    /// </summary>
     public class ColorDataModel
     {
         public int Id { get; set; }

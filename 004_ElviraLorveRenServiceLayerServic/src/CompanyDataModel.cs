@@ -7,6 +7,9 @@ using System.Collections.Generic;
 
 namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
 {
+    /// <summary>
+    /// A company together with the list of feature toggles attached to it.
+    /// </summary>
     public class CompanyDataModel
     {
         public int Id { get; set; }

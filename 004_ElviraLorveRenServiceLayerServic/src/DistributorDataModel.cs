@@ -11,10 +11,16 @@ namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
     /// LensTypeMedPlus, PowerProfile, Webshop, Glass, ManualEdiExport, Peros and Crt, share their
     /// names with properties on OpticianDataModel; nothing in either class keeps the two in step or
     /// says which one applies.
+    /// A distributor's contact details, branding and the switches that enable features for its
+    /// opticians.
     /// </summary>
     public class DistributorDataModel
     {
         public int Id { get; set; }
+        public string AddressLine1 { get; set; }
+        public string AddressLine2 { get; set; }
+        public string AddressLine3 { get; set; }
+        public string AddressLine4 { get; set; }
         /// <summary>
         /// Non-nullable, so every distributor carries a company id; zero is the default when it is
         /// never set.
@@ -46,6 +52,8 @@ namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
         /// <summary>
         /// All the switches below are plain bools that default to false, so an unset switch reads
         /// as off.
+        /// Many of these switches also exist on OpticianDataModel, so the same feature can be set
+        /// at both levels.
         /// </summary>
         public bool ExportByCustomerErpReference { get; set; }
         public bool ExpertMode { get; set; }
@@ -60,6 +68,7 @@ namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
         /// <summary>
         /// The only nullable switch, so it can be true, false or unset, unlike the plain bools
         /// around it.
+        /// Nullable, unlike the other switches, so "not set" differs from false.
         /// </summary>
         public bool? UsePreviousFrontEnd { get; set; }
         public bool Webshop { get; set; }

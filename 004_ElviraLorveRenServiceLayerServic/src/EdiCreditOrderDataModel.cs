@@ -4,6 +4,10 @@
  */
 namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
 {
+    /// <summary>
+    /// Credit request against one order line, with a reason, optional cost charging and an optional
+    /// credit percentage.
+    /// </summary>
     public class EdiCreditOrderDataModel
     {
         public int OrderLineId { get; set; }
@@ -16,6 +20,7 @@ namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
 
         /// <summary>
         /// Nullable int; no range check is made here.
+        /// Null when no percentage is given.
         /// </summary>
         public int? CreditPercentage { get; set; }
         public OrderLineDataModel OrderLine { get; set; }

@@ -3,6 +3,9 @@
  */
 namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
 {
+    /// <summary>
+    /// A named feature toggle.
+    /// </summary>
     public class FeatureToggleDataModel
     {
         public int Id { get; set; }

@@ -8,6 +8,10 @@ using System.Collections.Generic;
 
 namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
 {
+    /// <summary>
+    /// A lens fitted to one eye of a client, with its definition, material colour, engraving and
+    /// parameter values.
+    /// </summary>
     public class FittedLensDataModel
     {
         public int Id { get; set; }
@@ -17,6 +21,7 @@ namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
         /// <summary>
         /// The topographic and refraction measurement ids are nullable, so a fitted lens may exist
         /// without either measurement.
+        /// Nullable: a fit can be made without a topographic or refraction measurement.
         /// </summary>
         public int? TopographicMeasurementId { get; set; }
         public int? RefractionMeasurementId { get; set; }
@@ -25,6 +30,7 @@ namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
         /// <summary>
         /// MaterialColorId is nullable while LensEngravingId and LensThicknessId below are not, so
         /// those two always carry a value, zero if never set.
+        /// Set when the parameters were entered by hand rather than calculated.
         /// </summary>
         public int? MaterialColorId { get; set; }
         public DateTime FitDate { get; set; }
@@ -34,11 +40,15 @@ namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
         public int? ConceptOfFittedLensId { get; set; }
         /// <summary>
         /// Clearance values are doubles with no unit or range kept here.
+        /// The clearance values are non-nullable doubles, so a fit without them holds 0.
         /// </summary>
         public double DreamLiteClearance { get; set; }
         public double DreamLiteClearanceAst { get; set; }
 
         // Navigation properties:
+        /// <summary>
+        /// One entry per lens definition parameter, holding the value used for this fit.
+        /// </summary>
         public virtual IList<FittedLensParameterDataModel> FittedLensParameters { get; set; }
 
         /// <summary>

@@ -4,6 +4,9 @@
  */
 namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
 {
+    /// <summary>
+    /// One parameter value of a fitted lens.
+    /// </summary>
     public class FittedLensParameterDataModel
     {
         public int Id { get; set; }
@@ -12,6 +15,7 @@ namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
         /// <summary>
         /// A numeric Value and a TextValue are both kept; this class does not say which one applies
         /// or fill one from the other.
+        /// Records whether the calculated value was valid; the value is stored either way.
         /// </summary>
         public double Value { get; set; }
         public string TextValue { get; set; }

@@ -4,11 +4,16 @@
  */
 namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
 {
+    /// <summary>
+    /// Spectacle frame data for an order, with measured and tracer-reported box sizes kept side by
+    /// side.
+    /// </summary>
     public class FrameDataModel
     {
         public int Id { get; set; }
         /// <summary>
         /// OrderId is a string, unlike the int ids used on the other models.
+        /// A string here, although order ids are ints elsewhere.
         /// </summary>
         public string OrderId { get; set; }
         public string Brand { get; set; }
@@ -22,6 +27,8 @@ namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
         /// <summary>
         /// Left and right values come as separate nullable decimals, so one eye can be set without
         /// the other.
+        /// The tracer values are kept apart from the measured box sizes above, so each source can
+        /// be compared.
         /// </summary>
         public decimal? PupilDistanceLeft { get; set; }
         public decimal? PupilDistanceRight { get; set; }

@@ -4,6 +4,10 @@
  */
 namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
 {
+    /// <summary>
+    /// Client data as it arrives with a topography import. Every field is a raw string, birth date
+    /// and gender included, so parsing happens later.
+    /// </summary>
     public class ImportTopographicMeasurementClientModel
     {
         /// <summary>

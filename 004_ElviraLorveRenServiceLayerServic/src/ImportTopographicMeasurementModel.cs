@@ -10,6 +10,7 @@ namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
 {
     /// <summary>
     /// One point given by Angle, Radius and Height as doubles; no unit or range is kept here.
+    /// One surface point in cylindrical coordinates: angle, radius and height.
     /// </summary>
     public class CylindricalCoordinateDataModel
     {
@@ -18,6 +19,9 @@ namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
         public double Height { get; set; }
     }
 
+    /// <summary>
+    /// One imported topography measurement, with client, refraction and point data.
+    /// </summary>
     public class ImportTopographicMeasurementModel
     {
         public DateTime Performed { get; set; }
@@ -40,6 +44,7 @@ namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
 
         /// <summary>
         /// Creates an empty coordinate list so callers can add points at once without a null check.
+        /// Starts with an empty point list, so callers can add points without a null check.
         /// </summary>
         public ImportTopographicMeasurementModel()
         {

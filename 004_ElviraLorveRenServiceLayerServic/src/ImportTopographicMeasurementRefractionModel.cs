@@ -4,6 +4,10 @@
  */
 namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
 {
+    /// <summary>
+    /// Refraction and keratometry values from an import; each is null when the source did not
+    /// provide it.
+    /// </summary>
     public class ImportTopographicMeasurementRefractionModel
     {
         public decimal? Sphere { get; set; }
@@ -14,6 +18,7 @@ namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
         /// <summary>
         /// FlatK and SteepK are doubles while the other values are decimals; the angles are
         /// nullable ints.
+        /// Doubles here, while the other values are decimals.
         /// </summary>
         public double? FlatK { get; set; }
         public double? SteepK { get; set; }

@@ -6,6 +6,9 @@ using System.Collections.Generic;
 
 namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
 {
+    /// <summary>
+    /// An import batch holding measurements for the left and right eye separately.
+    /// </summary>
     public class ImportTopographicMeasurementsModel
     {
         public IList<ImportTopographicMeasurementModel> LeftMeasurements { get; set; }
@@ -14,6 +17,8 @@ namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
         /// <summary>
         /// Both lists start empty, not null, so callers can add measurements to either side at
         /// once.
+        /// Both lists start empty, so a one-sided import still gives a usable empty list for the
+        /// other eye.
         /// </summary>
         public ImportTopographicMeasurementsModel()
         {

@@ -3,6 +3,9 @@
  */
 namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
 {
+    /// <summary>
+    /// Result of an import: the measurement ids created for each eye and the client they belong to.
+    /// </summary>
     public class ImportedTopographicMeasurentsInfoModel
     {
         public int LeftMeasurementId { get; set; }

@@ -7,6 +7,9 @@ using System.Collections.Generic;
 
 namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
 {
+    /// <summary>
+    /// A lens design: its type, fit type, shape flags and the parameters it exposes.
+    /// </summary>
     public class LensDefinitionDataModel
     {
         public int Id { get; set; }
@@ -16,6 +19,7 @@ namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
         /// <summary>
         /// Spherical and MultiFocal are separate properties from IsSpherical and IsMultifocal
         /// below; nothing here keeps each pair equal.
+        /// Spherical and IsSpherical are separate properties, and each can be set on its own.
         /// </summary>
         public bool Spherical { get; set; }
         public bool MultiFocal { get; set; }
@@ -25,6 +29,7 @@ namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
         /// <summary>
         /// Nullable, so the myopia flag can be true, false or unset, unlike the plain bools around
         /// it.
+        /// When set, the id below points back to the definition this fit lens came from.
         /// </summary>
         public bool? Myopie { get; set; }
         public int? NaturalFitTypeId { get; set; }

@@ -6,11 +6,17 @@ using System.Collections.Generic;
 
 namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
 {
+    /// <summary>
+    /// One parameter of a lens definition: display and editing flags, export codes and expressions
+    /// for default and calculated values.
+    /// </summary>
     public class LensDefinitionParameterDataModel
     {
         /// <summary>
         /// Only the range list is created here; Translations and ParameterType stay null until
         /// assigned.
+        /// Ranges start as an empty list, but translations do not, so
+        /// LensDefinitionParameterTranslations can be null.
         /// </summary>
         public LensDefinitionParameterDataModel()
         {
@@ -24,11 +30,16 @@ namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
         public bool CanRecalculate { get; set; }
         public int ColumnIndex { get; set; }
         public string ExportCode { get; set; }
+        /// <summary>
+        /// Works with ExportCode above to control whether the value goes to the ERP export.
+        /// </summary>
         public bool ExportToERP { get; set; }
         public int LensDefinitionId { get; set; }
         /// <summary>
         /// Expressions are stored as text and never run by this class; the two nullable result
         /// properties below hold values computed elsewhere and stay null until set.
+        /// Expression text; the nullable results below hold the evaluated values, and stay null
+        /// when nothing was evaluated.
         /// </summary>
         public string DefaultValueExpression { get; set; }
         public string CalculateValueExpression { get; set; }
@@ -36,6 +47,7 @@ namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
         public IList<LensDefinitionParameterRangeDataModel> LensDefinitionParameterRanges { get; set; }
 
         public IList<LensDefinitionParameterTranslationDataModel> Translations { get; set; }
+        public IList<LensDefinitionParameterTranslationDataModel> LensDefinitionParameterTranslations { get; set; }
 
         public ParameterTypeDataModel ParameterType { get; set; }
 

@@ -4,6 +4,10 @@
  */
 namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
 {
+    /// <summary>
+    /// An allowed range for a parameter value, with a step. Example: minimum 7.00, maximum 8.00 and
+    /// step 0.05 give 21 values.
+    /// </summary>
     public class LensDefinitionParameterRangeDataModel
     {
         public int Id { get; set; }

@@ -3,6 +3,9 @@
  */
 namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
 {
+    /// <summary>
+    /// Name of a parameter in one language.
+    /// </summary>
     public class LensDefinitionParameterTranslationDataModel
     {
         public int LensDefinitionParameterId { get; set; }

@@ -3,6 +3,9 @@
  */
 namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
 {
+    /// <summary>
+    /// Engraving option with a code and a name.
+    /// </summary>
     public class LensEngravingDataModel
     {
         public int Id { get; set; }

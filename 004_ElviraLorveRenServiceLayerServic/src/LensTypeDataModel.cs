@@ -3,6 +3,9 @@
  */
 namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
 {
+    /// <summary>
+    /// Lens type code lookup.
+    /// </summary>
     public class LensTypeDataModel
     {
         public int Id { get; set; }

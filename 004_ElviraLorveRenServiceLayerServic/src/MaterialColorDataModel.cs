@@ -4,6 +4,9 @@
  */
 namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
 {
+    /// <summary>
+    /// Links a material to a colour, with an article number for that combination.
+    /// </summary>
     public class MaterialColorDataModel
     {
         public int Id { get; set; }

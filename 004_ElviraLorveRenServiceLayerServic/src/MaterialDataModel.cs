@@ -3,6 +3,9 @@
  */
 namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
 {
+    /// <summary>
+    /// Lens material with its refractive index.
+    /// </summary>
     public class MaterialDataModel
     {
         public int Id { get; set; }

@@ -7,6 +7,9 @@ using System;
 
 namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
 {
+    /// <summary>
+    /// An optician's account, contact data and the feature switches that apply to them.
+    /// </summary>
     public class OpticianDataModel
     {
         public int Id { get; set; }
@@ -21,6 +24,7 @@ namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
         /// <summary>
         /// The seminar, certification and release-history dates are nullable, so unset means no
         /// date.
+        /// Null when no seminar date is recorded.
         /// </summary>
         public DateTime? OrthoKSeminarDate { get; set; }
         public DateTime? CrtCertificationDate { get; set; }
@@ -29,6 +33,7 @@ namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
         public bool ExportByCustomerErpReference { get; set; }
         /// <summary>
         /// An int count of hours; no range is enforced here, and zero is the default.
+        /// Retention period for topographic measurements, in hours.
         /// </summary>
         public int TopographicMeasurementRetentionHours { get; set; }
 
@@ -74,6 +79,7 @@ namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
 
         /// <summary>
         /// Kept as plain text with no format check here.
+        /// The license key and codes below are strings passed on to outside services.
         /// </summary>
         public string IzyShapeLicenseKey { get; set; }
 
@@ -86,6 +92,7 @@ namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
         /// <summary>
         /// BlockOrders is a separate property from the distributor's UseOrderBlocking; this class
         /// does not combine them.
+        /// The order-blocking switch for this optician.
         /// </summary>
         public bool BlockOrders { get; set; }
 

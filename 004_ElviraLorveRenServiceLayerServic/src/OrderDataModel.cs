@@ -6,6 +6,9 @@ using System;
 
 namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
 {
+    /// <summary>
+    /// A stored order with its EDI export state.
+    /// </summary>
     public class OrderDataModel
     {
         public int Id { get; set; }
@@ -15,11 +18,13 @@ namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
         public DateTime OrderDate { get; set; }
         /// <summary>
         /// ProposalId is a plain int here, though EdiOrderDataModel has it nullable.
+        /// Not nullable here, while EdiOrderDataModel has a nullable ProposalId.
         /// </summary>
         public int ProposalId { get; set; }
         /// <summary>
         /// EdiExportDate is nullable and ReadyForEdiExport is a plain bool; this class does not
         /// keep them consistent with each other.
+        /// Null until the order has been exported.
         /// </summary>
         public DateTime? EdiExportDate { get; set; }
         public bool ReadyForEdiExport { get; set; }
@@ -31,6 +36,8 @@ namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
         public int? GlassTreatmentId { get; set; }
         /// <summary>
         /// Nullable Guid, null when the order is not in a cart group.
+        /// Uses the import client model, not ClientDataModel, so the client fields arrive as raw
+        /// strings.
         /// </summary>
         public Guid? CartGroupOrder { get; set; }
 

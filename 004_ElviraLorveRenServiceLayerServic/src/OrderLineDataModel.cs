@@ -5,6 +5,9 @@
  */
 namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
 {
+    /// <summary>
+    /// One product line of an order, optionally tied to a fitted lens and a batch.
+    /// </summary>
     public class OrderLineDataModel
     {
         public int Id { get; set; }
@@ -13,11 +16,16 @@ namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
         public int ProductId { get; set; }
         /// <summary>
         /// PackagingQuantity is nullable while Quantity is a plain int, zero if never set.
+        /// Nullable, unlike Quantity, and separate from it.
         /// </summary>
         public int? PackagingQuantity { get; set; }
         public int Quantity { get; set; }
+        /// <summary>
+        /// Null for lines that are not tied to a fitted lens.
+        /// </summary>
         public int? FittedLensId { get; set; }
         public int? SerialId { get; set; }
+        public int? BatchId { get; set; }
         public bool? IsBaseLine { get; set; }
         /// <summary>
         /// Both PreviousWarrantyOrderLineId and SpareFromOrderLineId point at other order lines of
@@ -42,5 +50,6 @@ namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
         public virtual OrderDataModel Order { get; set; }
         public virtual ProductDataModel Product { get; set; }
         public virtual SerialDataModel Serial { get; set; }
+        public virtual BatchDataModel Batch { get; set; }
     }
 }

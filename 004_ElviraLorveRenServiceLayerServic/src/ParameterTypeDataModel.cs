@@ -6,6 +6,9 @@ using System.Collections.Generic;
 
 namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
 {
+    /// <summary>
+    /// A parameter kind with codes, sort order and flags that shape how its values are handled.
+    /// </summary>
     public class ParameterTypeDataModel
     {
         public int Id { get; set; }
@@ -24,6 +27,7 @@ namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
 
         /// <summary>
         /// A stored flag only; this class does not make any value negative.
+        /// Flags parameters whose value must always be negative.
         /// </summary>
         public bool ValueAlwaysNegative { get; set; }
 
@@ -33,5 +37,6 @@ namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
         /// Not initialised here, so Translations is null until assigned.
         /// </summary>
         public IList<ParameterTypeTranslationDataModel> Translations { get; set; }
+        public IList<ParameterTypeTranslationDataModel> ParameterTypeTranslations { get; set; }
     }
 }

@@ -3,6 +3,9 @@
  */
 namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
 {
+    /// <summary>
+    /// Name of a parameter type in one language.
+    /// </summary>
     public class ParameterTypeTranslationDataModel
     {
         public int ParameterTypeId { get; set; }

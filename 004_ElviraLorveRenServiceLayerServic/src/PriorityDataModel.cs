@@ -3,6 +3,9 @@
  */
 namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
 {
+    /// <summary>
+    /// Order priority code.
+    /// </summary>
     public class PriorityDataModel
     {
         public int Id { get; set; }

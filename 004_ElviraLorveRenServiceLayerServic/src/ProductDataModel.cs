@@ -4,6 +4,9 @@
  */
 namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
 {
+    /// <summary>
+    /// A catalogue product with its article number, group and box quantity.
+    /// </summary>
     public class ProductDataModel
     {
         public int Id { get; set; }
@@ -14,6 +17,7 @@ namespace Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts
 
         /// <summary>
         /// RankingOrder and BoxQuantity are nullable, so null means unset rather than zero.
+        /// Nullable; products can exist without a ranking.
         /// </summary>
         public int? RankingOrder { get; set; }
 
