@@ -10,6 +10,7 @@ namespace FenratraEyeCommon
     public class FENRATRAConfigFile_LorveRen
     {
         private static FENRATRAConfigFile_LorveRen instance;
+        private static readonly XmlSerializer Serializer = new XmlSerializer(typeof(FENRATRAConfigFile_LorveRen));
 
         public static string FileName
         {
@@ -25,9 +26,11 @@ namespace FenratraEyeCommon
             {
                 if (instance == null)
                 {
-                    if (File.Exists(FileName))
-                        using (var stream = File.OpenRead(FileName))
-                            instance = (FENRATRAConfigFile_LorveRen)new XmlSerializer(typeof(FENRATRAConfigFile_LorveRen)).Deserialize(stream);
+                    // FileName creates the folder on each read, so it is read once here.
+                    var file = FileName;
+                    if (File.Exists(file))
+                        using (var stream = File.OpenRead(file))
+                            instance = (FENRATRAConfigFile_LorveRen)Serializer.Deserialize(stream);
                     else
                         instance = new FENRATRAConfigFile_LorveRen();
                 }
@@ -44,7 +47,7 @@ namespace FenratraEyeCommon
         public void Save()
         {
             using (var stream = FSmng.CreateFileStream_Safe(FileName))
-                new XmlSerializer(typeof(FENRATRAConfigFile_LorveRen)).Serialize(stream, this);
+                Serializer.Serialize(stream, this);
         }
     }
 }
