@@ -3,6 +3,9 @@
  * values.
  */
 namespace Elvira.LorveRen.PresentationLayer.TopoService.Configuration {
+    /// <summary>
+    /// The service login part of the configuration.
+    /// </summary>
     public interface ITopoServiceConfiguration {
         string ServiceUrl { get; set; }
         string UserName { get; set; }

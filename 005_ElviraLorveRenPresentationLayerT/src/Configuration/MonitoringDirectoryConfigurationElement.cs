@@ -7,6 +7,9 @@
 namespace Elvira.LorveRen.PresentationLayer.TopoService.Configuration {
     using System.Configuration;
 
+    /// <summary>
+    /// One watched folder; the path is the key, so a path can appear only once per topographer.
+    /// </summary>
     public class MonitoringDirectoryConfigurationElement : ConfigurationElement {
 
         /// <summary>
@@ -33,6 +36,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Configuration {
         }
 
         /// <summary>
+        /// Required, so each entry must set includeSubdirectories explicitly.
         /// Indicates whether to include subdirectories or not.
         /// </summary>
         [ConfigurationProperty("includeSubdirectories", IsRequired = true, IsKey = false)]

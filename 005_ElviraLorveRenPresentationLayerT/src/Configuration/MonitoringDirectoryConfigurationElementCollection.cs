@@ -8,6 +8,9 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Configuration {
     using System;
     using System.Configuration;
 
+    /// <summary>
+    /// Watched folders of one topographer, keyed by path.
+    /// </summary>
     [ConfigurationCollection(typeof(MonitoringDirectoryConfigurationElement))]
     public class MonitoringDirectoryConfigurationElementCollection : ConfigurationElementCollection {
 
@@ -28,6 +31,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Configuration {
             get {
                 return (MonitoringDirectoryConfigurationElement)base.BaseGet(index);
             }
+            // Replacing by index removes any existing entry first so the new one takes its slot.
             // The existing entry is removed before BaseAdd so that position keeps a single entry;
             // without this step the new element would be inserted ahead of the old one, and the
             // old one would shift one place down.
@@ -35,6 +39,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Configuration {
                 if (BaseGet(index) != null) {
                     BaseRemoveAt(index);
                 }
+                // BaseAdd with a key already in the collection throws.
                 BaseAdd(index, value);
             }
         }
@@ -51,6 +56,10 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Configuration {
             return new MonitoringDirectoryConfigurationElement();
         }
 
+        /// <summary>
+        /// The key matches the path attribute, so the remove element and Remove(string) both match
+        /// on path.
+        /// </summary>
         protected override object GetElementKey(ConfigurationElement element) {
             return ((MonitoringDirectoryConfigurationElement)element).Path;
         }

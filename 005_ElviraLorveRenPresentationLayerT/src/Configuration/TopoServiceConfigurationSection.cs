@@ -10,6 +10,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Configuration {
 
     /// <summary>
     /// Root element for the <see cref="TopoServiceConfigurationSection"/>
+    /// Root config section holding the service login, portal options and topographer list.
     /// </summary>
     public class TopoServiceConfigurationSection : ConfigurationSection, ITopoServiceConfiguration {
 
@@ -68,6 +69,8 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Configuration {
 
         /// <summary>
         /// The default pattern has three composite-format placeholders: {0} for the left
+        /// The portal URL is a format string taking the left measurement id, the right measurement
+        /// id and the client.
         /// measurement id, {1} for the right measurement id and {2} for the client. For example,
         /// ids 12 and 13 with client 5 yield
         /// "...leftMeasurementId=12&amp;rightMeasurementId=13&amp;client=5".
@@ -89,6 +92,9 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Configuration {
             get { return (TopographerConfigurationElementCollection)this["Topographers"]; }
         }
 
+        /// <summary>
+        /// Returning false allows the section to be changed in code.
+        /// </summary>
         public override bool IsReadOnly() {
             return false;
         }

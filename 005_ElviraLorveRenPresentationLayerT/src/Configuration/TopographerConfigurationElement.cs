@@ -7,6 +7,9 @@
 namespace Elvira.LorveRen.PresentationLayer.TopoService.Configuration {
     using System.Configuration;
 
+    /// <summary>
+    /// Settings for one topographer, keyed by name.
+    /// </summary>
     public class TopographerConfigurationElement : ConfigurationElement {
 
         /// <summary>
@@ -33,6 +36,8 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Configuration {
         }
 
         /// <summary>
+        /// Read through the case-insensitive converter so the model name need not match the enum's
+        /// casing.
         /// Type of the topographer.
         /// </summary>
         [ConfigurationProperty("model", IsRequired = true)]
@@ -47,6 +52,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Configuration {
 
         /// <summary>
         /// Host or system name where the topographer is connected or the connection
+        /// Optional; only devices reached over the network need it.
         /// to the service is established.
         /// </summary>
         [ConfigurationProperty("hostname", IsRequired = false)]
@@ -65,6 +71,8 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Configuration {
         }
 
         /// <summary>
+        /// Uses add, clear and remove children, so nested config files can change inherited folder
+        /// lists.
         /// Available monitoring directories.
         /// </summary>
         [ConfigurationProperty("MonitoringDirectories", IsDefaultCollection = false, IsRequired = false)]

@@ -8,6 +8,9 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Configuration {
     using System;
     using System.Configuration;
 
+    /// <summary>
+    /// All configured topographers, keyed by name, so names must be unique.
+    /// </summary>
     [ConfigurationCollection(typeof(TopographerConfigurationElement))]
     public class TopographerConfigurationElementCollection : ConfigurationElementCollection {
 
@@ -28,6 +31,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Configuration {
             get {
                 return (TopographerConfigurationElement)base.BaseGet(index);
             }
+            // Replacing by index removes any existing entry first so the new one takes its slot.
             // Removing the old entry first keeps the replacement at the same index instead of
             // pushing the old entry one place down.
             set {
@@ -50,6 +54,10 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Configuration {
             return new TopographerConfigurationElement();
         }
 
+        /// <summary>
+        /// The key matches the name attribute, so the remove element and Remove(string) both match
+        /// on name.
+        /// </summary>
         protected override object GetElementKey(ConfigurationElement element) {
             return ((TopographerConfigurationElement)element).Name;
         }
