@@ -9,6 +9,9 @@ using System.Collections.Generic;
 using Elvira.LorveRen.PresentationLayer.TopoService.Configuration;
 
 namespace Elvira.LorveRen.PresentationLayer.TopoService {
+ /// <summary>
+ /// Imports measurements from topographers and reports results and prompts through its events.
+ /// </summary>
  public interface ITopoService : IDisposable {
 
      event EventHandler<MeasurementImportedEventArgs> MeasurementImported;
@@ -33,6 +36,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService {
      void Stop();
 
      /// <summary>
+     /// The model chooses which device's reader handles the search.
      /// The model argument selects which device's measurements are listed, and searchCriteria is
      /// passed along as free text.
      /// </summary>

@@ -3,6 +3,9 @@
  * case-insensitively from each device's configuration entry.
  */
 namespace Elvira.LorveRen.PresentationLayer.TopoService {
+    /// <summary>
+    /// Names are matched without regard to case when read from config.
+    /// </summary>
     public enum TopographerModel {
         /// <summary>
         /// Values count up from zero in declaration order, so inserting a member renumbers every
