@@ -6,10 +6,13 @@ cd "$(dirname "$0")"
 dotnet build TopoSuite.slnx -c Debug -nologo -v q
 [ "$1" = "test" ] || exit 0
 export MONO_IOMAP=all
-runner=$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
+# The runner runs from the tests' folder: TopoService reads the running program's config, and the
+# TopoService tests add their section to this copy's xunit.console.exe.config.
+cp ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/* tests/bin/Debug/net48/
+runner=tests/bin/Debug/net48/xunit.console.exe
 results=tests/bin/results.xml
 rc=0
-xvfb-run -a mono "$runner" tests/bin/Debug/net48/Tests.dll -noshadow -xml "$results" || rc=$?
+xvfb-run -a mono "$runner" tests/bin/Debug/net48/Tests.dll -noshadow -noappdomain -xml "$results" || rc=$?
 python3 - "$results" <<'PY'
 import sys, xml.etree.ElementTree as ET
 a = ET.parse(sys.argv[1]).getroot().find("assembly")
