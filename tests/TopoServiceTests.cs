@@ -5,7 +5,6 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
-using System.Threading;
 using Elvira.LorveRen.PresentationLayer.TopoService;
 using Elvira.LorveRen.PresentationLayer.TopoService.Configuration;
 using Elvira.LorveRen.PresentationLayer.TopoService.Utils.CryptoLibrary;
