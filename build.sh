@@ -5,7 +5,6 @@ set -e
 cd "$(dirname "$0")"
 dotnet build TopoSuite.slnx -c Debug -nologo -v q
 [ "$1" = "test" ] || exit 0
-export MONO_IOMAP=all
 # The runner runs from the tests' folder: TopoService reads the running program's config, and the
 # TopoService tests add their section to this copy's xunit.console.exe.config.
 cp ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/* tests/bin/Debug/net48/

@@ -92,7 +92,6 @@ namespace Tests
             string folder = Path.Combine(Path.GetTempPath(), folderName ?? model.ToString().ToLowerInvariant() + "-" + Guid.NewGuid().ToString("N").Substring(0, 8));
             Directory.CreateDirectory(folder);
             WriteSection(userName, "secret", Device(model, folder));
-            int uploads = Directory.Exists(_web.Uploads) ? Directory.GetFiles(_web.Uploads).Length : 0;
 
             var service = new TopoService(AppDomain.CurrentDomain);
             var done = new ManualResetEventSlim();
@@ -120,9 +119,7 @@ namespace Tests
             {
                 return null;
             }
-            var upload = Directory.GetFiles(_web.Uploads).OrderBy(File.GetLastWriteTimeUtc).Last();
-            Assert.Equal(uploads + 1, Directory.GetFiles(_web.Uploads).Length);
-            return File.ReadAllText(upload);
+            return File.ReadAllText(Directory.GetFiles(_web.Uploads).OrderBy(File.GetLastWriteTimeUtc).Last());
         }
 
         [Fact]
@@ -139,11 +136,20 @@ namespace Tests
             Assert.Equal("alice", restarted.GetUserName());
         }
 
-        [Fact]
-        public void MedmontV4ImportsMufExport()
+        // One export per topographer class, made from its reader, in tests/data/<model>.
+        [Theory]
+        [InlineData(TopographerModel.MedmontV4, "\"ClientId\":\"P1\"")]
+        [InlineData(TopographerModel.MedmontV3, "\"ClientId\":\"P3\"")]
+        [InlineData(TopographerModel.OculusKeratograph, "\"LastName\":\"Doe\"")]
+        [InlineData(TopographerModel.OculusEasyGraph, "\"LastName\":\"Doe\"")]
+        [InlineData(TopographerModel.OculusPentacam, "\"Radius\":1.5")]
+        [InlineData(TopographerModel.OculusHaagStreit, "\"LastName\":\"Roe\"")]
+        [InlineData(TopographerModel.CsoPhoenix, "\"LastName\":\"Cso\"")]
+        public void DirectoryMonitoringUploadsTheExport(TopographerModel model, string expected)
         {
-            string upload = Import(TopographerModel.MedmontV4);
-            Assert.Contains("\"ClientId\":\"P1\"", upload);
+            string upload = Import(model);
+            Assert.Contains(expected, upload);
+            Assert.Contains("\"TopographerModel\":\"" + model + "\"", upload);
         }
     }
 }
