@@ -104,7 +104,7 @@ namespace Tests
             service.Start();
             try
             {
-                string data = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", model.ToString());
+                string data = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../data", model.ToString());
                 foreach (var file in Directory.GetFiles(data).OrderBy(f => f, StringComparer.Ordinal))
                 {
                     File.WriteAllBytes(Path.Combine(folder, Path.GetFileName(file)), File.ReadAllBytes(file));
@@ -145,6 +145,9 @@ namespace Tests
         [InlineData(TopographerModel.OculusPentacam, "\"Radius\":1.5")]
         [InlineData(TopographerModel.OculusHaagStreit, "\"LastName\":\"Roe\"")]
         [InlineData(TopographerModel.CsoPhoenix, "\"LastName\":\"Cso\"")]
+        [InlineData(TopographerModel.KeratronScout, "\"Reference\":\"Kerr Kurt\"")]
+        [InlineData(TopographerModel.MediWorksDea520, "\"ClientId\":\"M5\"")]
+        [InlineData(TopographerModel.MyopiaExpert700, "\"LastName\":\"Myo\"")]
         public void DirectoryMonitoringUploadsTheExport(TopographerModel model, string expected)
         {
             string upload = Import(model);

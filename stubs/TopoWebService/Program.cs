@@ -25,7 +25,7 @@ namespace TopoWebService
             string userName = args[1], password = args[2], folder = args[3];
             Directory.CreateDirectory(folder);
             var tokens = new HashSet<string>();
-            int nextId = 1;
+            int nextId = 1, uploads = 0;
 
             var listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:" + args[0] + "/");
@@ -79,7 +79,7 @@ namespace TopoWebService
                             RightMeasurementId = measurements.RightMeasurements.Count > 0 ? nextId++ : 0,
                             Client = first?.ClientData?.ClientId ?? first?.ClientData?.Reference
                         };
-                        File.WriteAllText(Path.Combine(folder, "import-" + nextId + ".json"), body);
+                        File.WriteAllText(Path.Combine(folder, "import-" + ++uploads + ".json"), body);
                         status = 200;
                         answer = JsonConvert.SerializeObject(info);
                     }
