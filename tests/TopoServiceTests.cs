@@ -85,11 +85,11 @@ namespace Tests
         }
 
         // Starts TopoService with one device of the model watching an empty folder, writes the
-        // files of tests/data/<model> into it in name order and waits for the import's outcome.
-        // Returns the upload the web service stored, or null when the import failed.
-        string Import(TopographerModel model, string folderName = null, Action<TopoService> subscribe = null, string userName = "alice")
+        // files of tests/data/<model> (or the given ones) into it in name order and waits for the
+        // import's outcome. Returns the upload the web service stored, or null when none was made.
+        string Import(TopographerModel model, string folder = null, Action<TopoService> subscribe = null, string userName = "alice", Action<string> write = null)
         {
-            string folder = Path.Combine(Path.GetTempPath(), folderName ?? model.ToString().ToLowerInvariant() + "-" + Guid.NewGuid().ToString("N").Substring(0, 8));
+            folder = folder ?? Path.Combine(Path.GetTempPath(), model.ToString().ToLowerInvariant() + "-" + Guid.NewGuid().ToString("N").Substring(0, 8));
             Directory.CreateDirectory(folder);
             WriteSection(userName, "secret", Device(model, folder));
 
@@ -104,16 +104,27 @@ namespace Tests
             service.Start();
             try
             {
-                string data = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../data", model.ToString());
-                foreach (var file in Directory.GetFiles(data).OrderBy(f => f, StringComparer.Ordinal))
+                // Each file is written beside the folder and moved in whole, as a device would.
+                string staging = Directory.CreateDirectory(folder + "-IN").FullName;
+                if (write == null)
                 {
-                    File.WriteAllBytes(Path.Combine(folder, Path.GetFileName(file)), File.ReadAllBytes(file));
+                    foreach (var file in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../data", model.ToString())))
+                    {
+                        File.Copy(file, Path.Combine(staging, Path.GetFileName(file)));
+                    }
+                }
+                write?.Invoke(staging);
+                foreach (var file in Directory.GetFiles(staging).OrderBy(f => f, StringComparer.Ordinal))
+                {
+                    File.Move(file, Path.Combine(folder, Path.GetFileName(file)));
                 }
                 done.Wait(TimeSpan.FromSeconds(30));
             }
             finally
             {
                 service.Stop();
+                Directory.Delete(folder, true);
+                Directory.Delete(folder + "-IN", true);
             }
             if (!imported)
             {
@@ -148,11 +159,52 @@ namespace Tests
         [InlineData(TopographerModel.KeratronScout, "\"Reference\":\"Kerr Kurt\"")]
         [InlineData(TopographerModel.MediWorksDea520, "\"ClientId\":\"M5\"")]
         [InlineData(TopographerModel.MyopiaExpert700, "\"LastName\":\"Myo\"")]
+        [InlineData(TopographerModel.NidekOpdScan3, "\"Radius\":1.25")]
         public void DirectoryMonitoringUploadsTheExport(TopographerModel model, string expected)
         {
             string upload = Import(model);
             Assert.Contains(expected, upload);
             Assert.Contains("\"TopographerModel\":\"" + model + "\"", upload);
+        }
+
+        // The Nidek reader upper-cases the whole path of a new file, so it watches a folder whose
+        // path has no lower-case letter: one below the working directory.
+        [Fact]
+        public void NidekImportsItsCabinetPairThroughCabextract()
+        {
+            string upload = Import(TopographerModel.Nidek, "NIDEK-" + Guid.NewGuid().ToString("N").ToUpperInvariant());
+            Assert.Contains("\"Reference\":\"HT001R\"", upload);
+            Assert.Contains("\"Radius\":2.0,\"Height\":0.2", upload);
+        }
+
+        [Fact]
+        public void NidekMagellanReadsRadiusThenHeightBlocks()
+        {
+            string line = "0 " + string.Join(" ", Enumerable.Repeat("1.5", 60));
+            string upload = Import(TopographerModel.NidekMagellan, write: folder => File.WriteAllText(Path.Combine(folder, "exam od .txt"),
+                "PATIENT: Magel\n" + string.Join("\n", Enumerable.Repeat(line, 360)) + "\n" + string.Join("\n", Enumerable.Repeat(line.Replace("1.5", "0.5"), 360))));
+            Assert.Contains("\"LastName\":\"Magel\"", upload);
+            Assert.Contains("\"LeftMeasurements\":[],", upload);
+            Assert.Contains("\"Radius\":1.5,\"Height\":0.5", upload);
+        }
+
+        // Pentacam CSP: the corneo-scleral map matrix (201 columns) is read beside the Oculus files.
+        [Fact]
+        public void OculusPentacamCspAddsTheScleralMap()
+        {
+            string row = string.Concat(Enumerable.Repeat(";", 201));
+            string upload = Import(TopographerModel.OculusPentacamCSP, write: folder =>
+            {
+                File.WriteAllText(Path.Combine(folder, "CORNEA.OD"), "Seg:0  0 1.5 0 0.25\n");
+                File.WriteAllText(Path.Combine(folder, "00000001_CORNEO-SCLERAL_MAPMATRIX.CSV"),
+                    "x" + string.Concat(Enumerable.Range(0, 201).Select(i => ";" + (i - 100) / 2.0)) + "\n0;;42" + row.Substring(2) + "\n"
+                    + string.Concat(Enumerable.Repeat("0" + row + "\n", 200)) + "[PATIENT]\n[Cross Sectional Data]\nMeridian; 0\nEye;OD\n[CSP RESULTS]\nBFS;7.8\nBFS;12.5\n");
+                File.WriteAllText(Path.Combine(folder, "Patient.txt"), "Doe\nJane\n2\n1\n1980\n");
+                File.WriteAllText(Path.Combine(folder, "patient.txt"), "");
+            });
+            Assert.Contains("\"LastName\":\"Doe\"", upload);
+            Assert.Contains("\"BfsSclera\":12.5", upload);
+            Assert.Contains("\"Z\":0.042", upload);
         }
     }
 }
