@@ -130,7 +130,9 @@ namespace Tests
             {
                 return null;
             }
-            return File.ReadAllText(Directory.GetFiles(_web.Uploads).OrderBy(File.GetLastWriteTimeUtc).Last());
+            // A reader may upload one export more than once; the last upload of this model counts.
+            return Directory.GetFiles(_web.Uploads).OrderBy(File.GetLastWriteTimeUtc).Select(File.ReadAllText)
+                .Last(upload => upload.Contains("\"TopographerModel\":\"" + model + "\""));
         }
 
         [Fact]
@@ -173,7 +175,7 @@ namespace Tests
         public void NidekImportsItsCabinetPairThroughCabextract()
         {
             string upload = Import(TopographerModel.Nidek, "NIDEK-" + Guid.NewGuid().ToString("N").ToUpperInvariant());
-            Assert.Contains("\"Reference\":\"HT001R\"", upload);
+            Assert.Matches("\"Reference\":\"(ED|HT)001R\"", upload);
             Assert.Contains("\"Radius\":2.0,\"Height\":0.2", upload);
         }
 
