@@ -87,10 +87,11 @@ namespace Tests
         // Starts TopoService with one device of the model watching an empty folder, writes the
         // files of tests/data/<model> (or the given ones) into it in name order and waits for the
         // import's outcome. Returns the upload the web service stored, or null when none was made.
-        string Import(TopographerModel model, string folder = null, Action<TopoService> subscribe = null, string userName = "alice", Action<string> write = null)
+        string Import(TopographerModel model, string folder = null, Action<TopoService> subscribe = null, string userName = "alice", Action<string> write = null, Action<string> prepare = null)
         {
             folder = folder ?? Path.Combine(Path.GetTempPath(), model.ToString().ToLowerInvariant() + "-" + Guid.NewGuid().ToString("N").Substring(0, 8));
             Directory.CreateDirectory(folder);
+            prepare?.Invoke(folder);
             WriteSection(userName, "secret", Device(model, folder));
 
             var service = new TopoService(AppDomain.CurrentDomain);
@@ -162,6 +163,9 @@ namespace Tests
         [InlineData(TopographerModel.MediWorksDea520, "\"ClientId\":\"M5\"")]
         [InlineData(TopographerModel.MyopiaExpert700, "\"LastName\":\"Myo\"")]
         [InlineData(TopographerModel.NidekOpdScan3, "\"Radius\":1.25")]
+        [InlineData(TopographerModel.Ret700, "\"LastName\":\"Retto\"")]
+        [InlineData(TopographerModel.ShinNippon, "\"Radius\":2.0,\"Height\":0.5")]
+        [InlineData(TopographerModel.Sw6000, "\"LastName\":\"Swan\"")]
         public void DirectoryMonitoringUploadsTheExport(TopographerModel model, string expected)
         {
             string upload = Import(model);
@@ -195,14 +199,15 @@ namespace Tests
         public void OculusPentacamCspAddsTheScleralMap()
         {
             string row = string.Concat(Enumerable.Repeat(";", 201));
-            string upload = Import(TopographerModel.OculusPentacamCSP, write: folder =>
+            // Patient.txt holds the patient and its lower-case twin is the one trigger (the
+            // reader lower-cases the trigger's path): the rest is there before the service starts.
+            string upload = Import(TopographerModel.OculusPentacamCSP, write: folder => File.WriteAllText(Path.Combine(folder, "patient.txt"), ""), prepare: folder =>
             {
                 File.WriteAllText(Path.Combine(folder, "CORNEA.OD"), "Seg:0  0 1.5 0 0.25\n");
                 File.WriteAllText(Path.Combine(folder, "00000001_CORNEO-SCLERAL_MAPMATRIX.CSV"),
                     "x" + string.Concat(Enumerable.Range(0, 201).Select(i => ";" + (i - 100) / 2.0)) + "\n0;;42" + row.Substring(2) + "\n"
                     + string.Concat(Enumerable.Repeat("0" + row + "\n", 200)) + "[PATIENT]\n[Cross Sectional Data]\nMeridian; 0\nEye;OD\n[CSP RESULTS]\nBFS;7.8\nBFS;12.5\n");
                 File.WriteAllText(Path.Combine(folder, "Patient.txt"), "Doe\nJane\n2\n1\n1980\n");
-                File.WriteAllText(Path.Combine(folder, "patient.txt"), "");
             });
             Assert.Contains("\"LastName\":\"Doe\"", upload);
             Assert.Contains("\"BfsSclera\":12.5", upload);
