@@ -194,6 +194,55 @@ namespace Tests
             Assert.Contains("\"Radius\":1.5,\"Height\":0.5", upload);
         }
 
+        // Rows of comma-separated values, as the Tomey readers take their maps.
+        static string Grid(int rows, int columns, string value)
+        {
+            return string.Join("\n", Enumerable.Repeat(string.Join(",", Enumerable.Repeat(value, columns)), rows));
+        }
+
+        // The reader opens the radius map beside the lower-cased ".hit" path under ".RAD".
+        [Fact]
+        public void TomeyRt6000ReadsHeightAndRadiusMaps()
+        {
+            string upload = Import(TopographerModel.TomeyRt6000, prepare: folder => File.WriteAllText(Path.Combine(folder, "exam.RAD"), Grid(21, 256, "1.5")),
+                write: folder => File.WriteAllText(Path.Combine(folder, "exam.hit"), Grid(21, 256, "0.25")));
+            Assert.Contains("\"Reference\":\"exam\"", upload);
+            Assert.Contains("\"Radius\":1.5,\"Height\":0.25", upload);
+        }
+
+        [Fact]
+        public void TomeyRt7000ReadsTheMapsItsCsvNames()
+        {
+            string upload = Import(TopographerModel.TomeyRt7000, prepare: folder =>
+            {
+                File.WriteAllText(Path.Combine(folder, "rh.txt"), Grid(15, 256, "0.25"));
+                File.WriteAllText(Path.Combine(folder, "rr.txt"), Grid(15, 256, "1.5"));
+            }, write: folder => File.WriteAllText(Path.Combine(folder, "exam.csv"),
+                "[PT_NM],Tome\n[PT_BIRTH],1980-01-02\n[ST_DT],03/04/2020\n[ST_TM],10:11:12\n[FILE],rh.txt,RXHM\n[FILE],rr.txt,RXRM\n"));
+            Assert.Contains("\"LastName\":\"Tome\"", upload);
+            Assert.Contains("\"Performed\":\"2020-03-04T10:11:12\"", upload);
+            Assert.Contains("\"Radius\":1.5,\"Height\":0.25", upload);
+        }
+
+        // The reader lower-cases the new file's path, so a lower-case ".dat" file completes the
+        // set of eight right-eye files.
+        [Fact]
+        public void TomeyTms4ImportsACompleteSetOfEyeFiles()
+        {
+            string upload = Import(TopographerModel.TomeyTms4, prepare: folder =>
+            {
+                foreach (var name in new[] { "Dio", "Pow", "Pup", "Rng", "Roc" })
+                {
+                    File.WriteAllText(Path.Combine(folder, name + "R.dat"), "");
+                }
+                File.WriteAllText(Path.Combine(folder, "ExamLinkR.dat"), "Tms,Tina,1980-01-02");
+                File.WriteAllText(Path.Combine(folder, "RadR.dat"), Grid(256, 34, "2.5"));
+                File.WriteAllText(Path.Combine(folder, "HitR.dat"), Grid(256, 34, "0.5"));
+            }, write: folder => File.WriteAllText(Path.Combine(folder, "r.dat"), ""));
+            Assert.Contains("\"LastName\":\"Tms\"", upload);
+            Assert.Contains("\"Radius\":2.5,\"Height\":0.5", upload);
+        }
+
         // Pentacam CSP: the corneo-scleral map matrix (201 columns) is read beside the Oculus files.
         [Fact]
         public void OculusPentacamCspAddsTheScleralMap()
