@@ -243,6 +243,30 @@ namespace Tests
             Assert.Contains("\"Radius\":2.5,\"Height\":0.5", upload);
         }
 
+        // KRP main file of version 146 with the right eye's refraction and map flag set; the height
+        // map beside it has one point, row 0 and column 10.
+        [Fact]
+        public void Topcon8100Krp32ReadsTheMainFileAndItsHeightMap()
+        {
+            string upload = Import(TopographerModel.Topcon8100Krp32, prepare: folder =>
+            {
+                var map = new byte[120 * 128 * 2];
+                BitConverter.GetBytes((ushort)12000).CopyTo(map, 20);
+                File.WriteAllBytes(Path.Combine(folder, "kp000001.rht"), map);
+            }, write: folder =>
+            {
+                var krp = new byte[14500];
+                krp[10] = 146;
+                krp[11] = 1;
+                krp[16] = 1;
+                System.Text.Encoding.ASCII.GetBytes(" -1.50 -0.50 90").CopyTo(krp, 14480);
+                File.WriteAllBytes(Path.Combine(folder, "kp000001.krp"), krp);
+            });
+            Assert.Contains("\"Reference\":\"kp000001\"", upload);
+            Assert.Contains("\"Sphere\":-1.5,\"Cylinder\":-0.5,\"Axis\":90", upload);
+            Assert.Contains("\"Radius\":0.5,\"Height\":0.5", upload);
+        }
+
         // Pentacam CSP: the corneo-scleral map matrix (201 columns) is read beside the Oculus files.
         [Fact]
         public void OculusPentacamCspAddsTheScleralMap()
