@@ -10,6 +10,7 @@ using System.Threading;
 using Elvira.LorveRen.PresentationLayer.TopoService;
 using Elvira.LorveRen.PresentationLayer.TopoService.Configuration;
 using Elvira.LorveRen.PresentationLayer.TopoService.Utils.CryptoLibrary;
+using Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts;
 using Xunit;
 
 namespace Tests
@@ -87,12 +88,12 @@ namespace Tests
         // Starts TopoService with one device of the model watching an empty folder, writes the
         // files of tests/data/<model> (or the given ones) into it in name order and waits for the
         // import's outcome. Returns the upload the web service stored, or null when none was made.
-        string Import(TopographerModel model, string folder = null, Action<TopoService> subscribe = null, string userName = "alice", Action<string> write = null, Action<string> prepare = null)
+        string Import(TopographerModel model, string folder = null, Action<TopoService> subscribe = null, string userName = "alice", Action<string> write = null, Action<string> prepare = null, bool autoImport = true)
         {
             folder = folder ?? Path.Combine(Path.GetTempPath(), model.ToString().ToLowerInvariant() + "-" + Guid.NewGuid().ToString("N").Substring(0, 8));
             Directory.CreateDirectory(folder);
             prepare?.Invoke(folder);
-            WriteSection(userName, "secret", Device(model, folder));
+            WriteSection(userName, "secret", Device(model, folder, autoImport));
 
             var service = new TopoService(AppDomain.CurrentDomain);
             var done = new ManualResetEventSlim();
@@ -192,6 +193,55 @@ namespace Tests
             Assert.Contains("\"LastName\":\"Magel\"", upload);
             Assert.Contains("\"LeftMeasurements\":[],", upload);
             Assert.Contains("\"Radius\":1.5,\"Height\":0.5", upload);
+        }
+
+        [Fact]
+        public void ImportWithRefusedCredentialsRaisesLoginFailed()
+        {
+            bool loginFailed = false;
+            Assert.Null(Import(TopographerModel.MedmontV4, subscribe: service => service.LoginFailed += (s, e) => loginFailed = true, userName: "mallory"));
+            Assert.True(loginFailed);
+        }
+
+        // The web service refuses an import without measurements: an Oculus export with the
+        // patient but no cornea file.
+        [Fact]
+        public void RefusedUploadRaisesMeasurementImportFailed()
+        {
+            string message = null;
+            Assert.Null(Import(TopographerModel.OculusKeratograph, subscribe: service => service.MeasurementImportFailed += (s, e) => message = e.Message,
+                write: folder => File.WriteAllText(Path.Combine(folder, "trigger.trg"), ""),
+                prepare: folder => File.WriteAllText(Path.Combine(folder, "Patient.txt"), "Doe\nJane\n2\n1\n1980\n")));
+            Assert.Equal("Error while uploading measurement", message);
+        }
+
+        // A file the reader cannot use is skipped without an event, and the next one is imported.
+        [Fact]
+        public void UnreadableExportIsSkippedAndTheNextOneImported()
+        {
+            bool failed = false;
+            string exam = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../data/MedmontV4/exam.muf"));
+            string upload = Import(TopographerModel.MedmontV4, subscribe: service => service.MeasurementImportFailed += (s, e) => failed = true, write: folder =>
+            {
+                File.WriteAllText(Path.Combine(folder, "a.muf"), exam.Replace("<ID>P1</ID>", "").Replace("Doe", "Broken"));
+                File.WriteAllText(Path.Combine(folder, "b.muf"), exam);
+            });
+            Assert.Contains("\"LastName\":\"Doe\"", upload);
+            Assert.False(failed);
+        }
+
+        // With autoimport off, the upload waits for a subscriber to confirm it.
+        [Fact]
+        public void ConfirmedMeasurementIsUploadedWhenAutoImportIsOff()
+        {
+            ImportTopographicMeasurementsModel asked = null;
+            string upload = Import(TopographerModel.MedmontV4, autoImport: false, subscribe: service => service.UserConfirmationRequired += (s, e) =>
+            {
+                asked = e.MeasurementData;
+                e.ShouldImport = true;
+            });
+            Assert.Equal("P1", asked.RightMeasurements.Single().ClientData.ClientId);
+            Assert.Contains("\"ClientId\":\"P1\"", upload);
         }
 
         // Rows of comma-separated values, as the Tomey readers take their maps.

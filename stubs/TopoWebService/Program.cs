@@ -4,7 +4,8 @@
  * - POST api/account/login {userName,password}: the started pair answers 200 with the user in the
  *   "authenticated-user" header; any other pair answers 401 with a message.
  * - POST api/topographicmeasurement/import with header "security-token": a token this run handed
- *   out stores the body in FOLDER and answers new measurement ids and the client; else 401.
+ *   out stores the body in FOLDER and answers new measurement ids and the client; else 401. An
+ *   import without any measurement answers 400.
  */
 using System;
 using System.Collections.Generic;
@@ -69,9 +70,14 @@ namespace TopoWebService
                         status = 401;
                         answer = "Invalid security token";
                     }
+                    else if (JsonConvert.DeserializeObject<ImportTopographicMeasurementsModel>(body) is var measurements
+                        && measurements.LeftMeasurements.Count + measurements.RightMeasurements.Count == 0)
+                    {
+                        status = 400;
+                        answer = "No measurement to import";
+                    }
                     else
                     {
-                        var measurements = JsonConvert.DeserializeObject<ImportTopographicMeasurementsModel>(body);
                         var first = measurements.LeftMeasurements.Concat(measurements.RightMeasurements).FirstOrDefault();
                         var info = new ImportedTopographicMeasurentsInfoModel
                         {
