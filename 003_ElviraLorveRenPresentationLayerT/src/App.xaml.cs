@@ -19,8 +19,12 @@ using System.Windows.Interop;
 using System.Windows.Media;
 using AutoUpdaterDotNET;
 using log4net;
+using log4net.Config;
 using Elvira.LorveRen.PresentationLayer.TopoService.Configuration;
 using Application = System.Windows.Application;
+
+// log4net reads its settings from the log4net section of the program's config file.
+[assembly: XmlConfigurator]
 
 namespace Elvira.LorveRen.PresentationLayer.TopoService.Host
 {
@@ -33,7 +37,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Host
         /// The logger is keyed by the service type, so App's entries are logged under the service's
         /// name.
         /// </summary>
-        private static readonly ILog Log = LogManager.GetLogger(typeof(TopoService.Service.TopoService));
+        private static readonly ILog Log = LogManager.GetLogger(typeof(TopoService));
         /// <summary>
         /// Static, so the named mutex stays referenced and its handle stays open for the whole
         /// process; a later instance detects it through createdNew.
@@ -72,7 +76,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Host
 
             try
             {
-                _topoService = new TopoService.Service.TopoService(AppDomain.CurrentDomain);
+                _topoService = new TopoService(AppDomain.CurrentDomain);
                 // Handlers are attached before Initialize and Start, so events raised while the
                 // service starts are already handled.
                 _topoService.MeasurementImported += _topoService_MeasurementImported;
@@ -122,16 +126,16 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Host
                 // (Room 2)". Models without a case here get no menu item.
                 switch (topographer.Model)
                 {
-                    case TopographerModel.Icstation:
+                    case TopographerModel.Iprofiler:
                         _notifyIcon.ContextMenuStrip.Items.Add(Elvira.LorveRen.PresentationLayer.TopoService.Host.Resources.SelectMeasurementFromIProfilerMenuItem + " (" + topographer.Name + ")", null, ProfilerMenuItemClicked);
                         break;
-                    case TopographerModel.EyeScanner:
+                    case TopographerModel.DnEyeScanner:
                         _notifyIcon.ContextMenuStrip.Items.Add(Elvira.LorveRen.PresentationLayer.TopoService.Host.Resources.SelectMeasurementFromDNEyeScannerMenuItem + " (" + topographer.Name + ")", null, DnEyeScannerMenuItemClicked);
                         break;
                     case TopographerModel.Topcon8100Krp32:
                         _notifyIcon.ContextMenuStrip.Items.Add(Elvira.LorveRen.PresentationLayer.TopoService.Host.Resources.ChooseMeasurementFileMenuItem + " (" + topographer.Name + ")", null, TopCon8100Krp32MenuItemClicked);
                         break;
-                    case TopographerModel.NidekNocturn:
+                    case TopographerModel.Nidek:
                         _notifyIcon.ContextMenuStrip.Items.Add(Elvira.LorveRen.PresentationLayer.TopoService.Host.Resources.ChooseMeasurementFileMenuItem + " (" + topographer.Name + ")", null, NidekMenuItemClicked);
                         break;
                     case TopographerModel.Visionix:
@@ -229,7 +233,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Host
 
                 if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
-                    _topoService.ImportMeasurement(TopographerModel.NidekNocturn, dialog.FileName);
+                    _topoService.ImportMeasurement(TopographerModel.Nidek, dialog.FileName);
                 }
             }
         }
@@ -251,7 +255,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Host
         }
 
         /// <summary>
-        /// Same flow as ZeissMenuItemClicked for the Icstation model, plus a debug log of how many
+        /// Same flow as ZeissMenuItemClicked for the Iprofiler model, plus a debug log of how many
         /// measurements came back.
         /// </summary>
         private void ProfilerMenuItemClicked(object sender, EventArgs args)
@@ -259,7 +263,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Host
             string hostname = string.Empty;
             ShowInputDialog(ref hostname);
 
-            var measurements = _topoService.GetAllMeasurements(TopographerModel.Icstation, hostname);
+            var measurements = _topoService.GetAllMeasurements(TopographerModel.Iprofiler, hostname);
 
             Log.Debug("Received Measurements: " + measurements.Count);
 
@@ -284,21 +288,21 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Host
 
                     if (vm.SelectedMeasurement != null)
                     {
-                        _topoService.ImportMeasurement(TopographerModel.Icstation, vm.SelectedMeasurement);
+                        _topoService.ImportMeasurement(TopographerModel.Iprofiler, vm.SelectedMeasurement);
                     }
                 }
             );
         }
 
         /// <summary>
-        /// Same flow as ZeissMenuItemClicked for the EyeScanner model, with the same debug count.
+        /// Same flow as ZeissMenuItemClicked for the DnEyeScanner model, with the same debug count.
         /// </summary>
         private void DnEyeScannerMenuItemClicked(object sender, EventArgs args)
         {
             string hostname = string.Empty;
             ShowInputDialog(ref hostname);
 
-            var measurements = _topoService.GetAllMeasurements(TopographerModel.EyeScanner, hostname);
+            var measurements = _topoService.GetAllMeasurements(TopographerModel.DnEyeScanner, hostname);
 
             Log.Debug("Received Measurements: " + measurements.Count);
             
@@ -323,7 +327,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Host
 
                     if (vm.SelectedMeasurement != null)
                     {
-                        _topoService.ImportMeasurement(TopographerModel.EyeScanner, vm.SelectedMeasurement);
+                        _topoService.ImportMeasurement(TopographerModel.DnEyeScanner, vm.SelectedMeasurement);
                     }
                 }
             );
@@ -409,7 +413,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Host
 
         private void ControlPanelMenuItemClick(object sender, EventArgs e)
         {
-            var viewModel = new ViewModels.ControlPanelViewModel();
+            var viewModel = new ControlPanelViewModel();
             var window = new ControlPanel();
 
             window.DataContext = viewModel;
@@ -434,7 +438,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Host
                 
                 // Only directory-based devices get a monitoring directory entry; the others are
                 // saved without one.
-                if (topographer.ImportType == ViewModels.ImportType.Directory)
+                if (topographer.ImportType == TopographerImportType.Directory)
                 {
                     newTopographerElement.MonitoringDirectories.Add(new MonitoringDirectoryConfigurationElement
                     {

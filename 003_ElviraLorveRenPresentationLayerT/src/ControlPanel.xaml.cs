@@ -19,9 +19,4 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Host
             InitializeComponent();
         }
     }
-
-    public interface IClosable
-    {
-        void Close();
-    }
 }

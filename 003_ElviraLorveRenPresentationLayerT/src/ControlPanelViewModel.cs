@@ -59,8 +59,8 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Host
             Topographers = new ObservableCollection<TopographerInfoViewModel>
             {
                 new TopographerInfoViewModel {Model = TopographerModel.CsoPhoenix, FriendlyModelName = "CSO Phoenix", IsAutoImportEnabled = true, TopographerImportType = TopographerImportType.Directory},
-                new TopographerInfoViewModel {Model = TopographerModel.DNEyeScanner, FriendlyModelName = "DNEye Scanner", IsAutoImportEnabled = false, TopographerImportType = TopographerImportType.Webservice},
-                new TopographerInfoViewModel {Model = TopographerModel.IProfiler, FriendlyModelName = "iProfiler", IsAutoImportEnabled = false, TopographerImportType = TopographerImportType.Webservice, AdditionalInfo = "Dit is extra info, TODO: Translate"},
+                new TopographerInfoViewModel {Model = TopographerModel.DnEyeScanner, FriendlyModelName = "DNEye Scanner", IsAutoImportEnabled = false, TopographerImportType = TopographerImportType.Webservice},
+                new TopographerInfoViewModel {Model = TopographerModel.Iprofiler, FriendlyModelName = "iProfiler", IsAutoImportEnabled = false, TopographerImportType = TopographerImportType.Webservice, AdditionalInfo = "Dit is extra info, TODO: Translate"},
                 new TopographerInfoViewModel {Model = TopographerModel.KeratronScout, FriendlyModelName = "Keratron Scout", IsAutoImportEnabled = true, TopographerImportType = TopographerImportType.Directory},
                 new TopographerInfoViewModel {Model = TopographerModel.MedmontV3, FriendlyModelName = "Medmont V3", IsAutoImportEnabled = true, TopographerImportType = TopographerImportType.Directory},
                 new TopographerInfoViewModel {Model = TopographerModel.MedmontV4, FriendlyModelName = "Medmont V4", IsAutoImportEnabled = true, TopographerImportType = TopographerImportType.Directory},
@@ -70,7 +70,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Host
                 new TopographerInfoViewModel {Model = TopographerModel.OculusHaagStreit, FriendlyModelName = "Oculus Haag Streit", IsAutoImportEnabled = true, TopographerImportType = TopographerImportType.Directory},
                 new TopographerInfoViewModel {Model = TopographerModel.OculusKeratograph, FriendlyModelName = "Oculus Keratograph", IsAutoImportEnabled = true, TopographerImportType = TopographerImportType.Directory},
                 new TopographerInfoViewModel {Model = TopographerModel.OculusPentacam, FriendlyModelName = "Oculus Pentacam", IsAutoImportEnabled = true, TopographerImportType = TopographerImportType.Directory},
-                new TopographerInfoViewModel {Model = TopographerModel.OculusPentacamCsp, FriendlyModelName = "Oculus Pentacam CSP", IsAutoImportEnabled = true, TopographerImportType = TopographerImportType.Directory},
+                new TopographerInfoViewModel {Model = TopographerModel.OculusPentacamCSP, FriendlyModelName = "Oculus Pentacam CSP", IsAutoImportEnabled = true, TopographerImportType = TopographerImportType.Directory},
                 new TopographerInfoViewModel {Model = TopographerModel.TomeyRt6000, FriendlyModelName = "Tomey RT 6000", IsAutoImportEnabled = true, TopographerImportType = TopographerImportType.Directory},
                 new TopographerInfoViewModel {Model = TopographerModel.TomeyRt7000, FriendlyModelName = "Tomey RT 7000", IsAutoImportEnabled = true, TopographerImportType = TopographerImportType.Directory},
                 new TopographerInfoViewModel {Model = TopographerModel.TomeyTms4, FriendlyModelName = "Tomey TMS 4", IsAutoImportEnabled = true, TopographerImportType = TopographerImportType.Directory},
@@ -78,12 +78,12 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Host
                 new TopographerInfoViewModel {Model = TopographerModel.TopconCa100, FriendlyModelName = "Topcon CA 100 ", IsAutoImportEnabled = true, TopographerImportType = TopographerImportType.Directory},
                 new TopographerInfoViewModel {Model = TopographerModel.Visionix, FriendlyModelName = "Visionix", IsAutoImportEnabled = true, TopographerImportType = TopographerImportType.Directory},
                 new TopographerInfoViewModel {Model = TopographerModel.ShinNippon, FriendlyModelName = "Shin Nippon", IsAutoImportEnabled = true, TopographerImportType = TopographerImportType.Directory},
-                new TopographerInfoViewModel {Model = TopographerModel.TopconiMap, FriendlyModelName = "Topcon iMap", IsAutoImportEnabled = true, TopographerImportType = TopographerImportType.Directory},
+                new TopographerInfoViewModel {Model = TopographerModel.TopconImap, FriendlyModelName = "Topcon iMap", IsAutoImportEnabled = true, TopographerImportType = TopographerImportType.Directory},
                 new TopographerInfoViewModel {Model = TopographerModel.Ret700, FriendlyModelName = "RET 700", IsAutoImportEnabled = true, TopographerImportType = TopographerImportType.Directory},
                 new TopographerInfoViewModel {Model = TopographerModel.Sw6000, FriendlyModelName = "SW6000", IsAutoImportEnabled = true, TopographerImportType = TopographerImportType.Directory},
                 new TopographerInfoViewModel {Model = TopographerModel.NidekMagellan, FriendlyModelName = "Nidek Magellan", IsAutoImportEnabled = true, TopographerImportType = TopographerImportType.Directory},
                 new TopographerInfoViewModel {Model = TopographerModel.MyopiaExpert700, FriendlyModelName = "Myopia Expert 700", IsAutoImportEnabled = true, TopographerImportType = TopographerImportType.Directory},
-                new TopographerInfoViewModel {Model = TopographerModel.ZeissVisuconsult500, FriendlyModelName = "Zeiss Visuconsult 500", IsAutoImportEnabled = false, TopographerImportType = TopographerImportType.Webservice,},
+                new TopographerInfoViewModel {Model = TopographerModel.ZeissPms, FriendlyModelName = "Zeiss Visuconsult 500", IsAutoImportEnabled = false, TopographerImportType = TopographerImportType.Webservice,},
                 new TopographerInfoViewModel {Model = TopographerModel.MediWorksDea520, FriendlyModelName = "MediWorks DEA 520", IsAutoImportEnabled = true, TopographerImportType = TopographerImportType.Directory},
             };
             // Starts empty; only LoadTopographers and AddTopographers add to it.

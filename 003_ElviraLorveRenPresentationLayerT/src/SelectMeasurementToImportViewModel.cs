@@ -1,7 +1,6 @@
 /*
  * Neither property raises PropertyChanged, so the view sees each as it is at binding time.
  */
-using Elvira.LorveRen.PresentationLayer.TopoService.Logic;
 using System.Collections.ObjectModel;
 
 namespace Elvira.LorveRen.PresentationLayer.TopoService.Host
