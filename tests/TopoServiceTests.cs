@@ -9,6 +9,7 @@ using System.Reflection;
 using System.Threading;
 using Elvira.LorveRen.PresentationLayer.TopoService;
 using Elvira.LorveRen.PresentationLayer.TopoService.Configuration;
+using Elvira.LorveRen.PresentationLayer.TopoService.Host;
 using Elvira.LorveRen.PresentationLayer.TopoService.Utils.CryptoLibrary;
 using Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts;
 using Xunit;
@@ -80,7 +81,7 @@ namespace Tests
 
         static TopographerConfigurationElement Device(TopographerModel model, string folder, bool autoImport = true)
         {
-            var device = new TopographerConfigurationElement("device", model) { AutoImport = autoImport };
+            var device = new TopographerConfigurationElement(model.ToString(), model) { AutoImport = autoImport };
             device.MonitoringDirectories.Add(new MonitoringDirectoryConfigurationElement(folder) { IncludeSubdirectories = false });
             return device;
         }
@@ -149,6 +150,43 @@ namespace Tests
             var restarted = new TopoService(AppDomain.CurrentDomain);
             restarted.Initialize();
             Assert.Equal("alice", restarted.GetUserName());
+        }
+
+        // The control panel as App opens it: loaded from the service, one directory edited, one
+        // device added and one removed, then saved the way App.OnConfigurationSaving hands it on.
+        [Fact]
+        public void ControlPanelSaveWritesTheEditedDevicesBack()
+        {
+            WriteSection("alice", "secret", Device(TopographerModel.MedmontV4, "/tmp/old"), Device(TopographerModel.Sw6000, "/tmp/sw"));
+            var service = new TopoService(AppDomain.CurrentDomain);
+            service.Initialize();
+            var panel = new ControlPanelViewModel();
+            panel.LoadTopographers(service.GetTopographers());
+            panel.SelectedTopographers[0].ImportDirectory = "/tmp/new";
+            panel.RemoveSelectedTopographerCommand.Execute(panel.SelectedTopographers[1]);
+            panel.Topographers.Single(t => t.Model == TopographerModel.ZeissPms).IsChecked = true;
+            panel.AddTopographers.Execute(null);
+            panel.SelectedTopographers[1].Name = "pms";
+            panel.SelectedTopographers[1].HostName = "localhost";
+            panel.ConfigurationSaving += (sender, e) => service.SaveConfiguration(e.Topographers.Select(t =>
+            {
+                var element = new TopographerConfigurationElement(t.Name, t.Model) { AutoImport = t.AutoImport, Hostname = t.HostName };
+                if (t.ImportType == TopographerImportType.Directory)
+                {
+                    element.MonitoringDirectories.Add(new MonitoringDirectoryConfigurationElement { Path = t.ImportDirectory, IncludeSubdirectories = t.IncludeSubDirectories });
+                }
+                return element;
+            }).ToList());
+            panel.SaveConfiguration.Execute(null);
+            service.Dispose();
+
+            var restarted = new TopoService(AppDomain.CurrentDomain);
+            restarted.Initialize();
+            var devices = restarted.GetTopographers().Cast<TopographerConfigurationElement>().ToList();
+            Assert.Equal(new[] { TopographerModel.MedmontV4, TopographerModel.ZeissPms }, devices.Select(d => d.Model).ToArray());
+            Assert.Equal("/tmp/new", devices[0].MonitoringDirectories[0].Path);
+            Assert.Equal("localhost", devices[1].Hostname);
+            Assert.Equal(0, devices[1].MonitoringDirectories.Count);
         }
 
         // One export per topographer class, made from its reader, in tests/data/<model>.
