@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Configuration;
 using System.Diagnostics;
 using System.IO;
@@ -12,6 +14,7 @@ using Elvira.LorveRen.PresentationLayer.TopoService.Configuration;
 using Elvira.LorveRen.PresentationLayer.TopoService.Host;
 using Elvira.LorveRen.PresentationLayer.TopoService.Utils.CryptoLibrary;
 using Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts;
+using Newtonsoft.Json;
 using Xunit;
 
 namespace Tests
@@ -187,6 +190,84 @@ namespace Tests
             Assert.Equal("/tmp/new", devices[0].MonitoringDirectories[0].Path);
             Assert.Equal("localhost", devices[1].Hostname);
             Assert.Equal(0, devices[1].MonitoringDirectories.Count);
+        }
+
+        // A device service stand-in (stubs/DeviceServices) on its fixed loopback port, until disposed.
+        sealed class DeviceService : IDisposable
+        {
+            readonly Process _process;
+
+            public DeviceService(string service, int port, params string[] credentials)
+            {
+                string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/DeviceServices/bin/Debug/net48/DeviceServices.exe");
+                string data = Path.Combine(Path.GetDirectoryName(exe), "../../../data", service + ".xml");
+                _process = Process.Start(new ProcessStartInfo("mono", $"\"{exe}\" {service} {port} \"{data}\" {string.Join(" ", credentials)}")
+                {
+                    UseShellExecute = false,
+                    RedirectStandardOutput = true
+                });
+                _process.StandardOutput.ReadLine(); // "listening"
+            }
+
+            public void Dispose()
+            {
+                _process.Kill();
+            }
+        }
+
+        // As the host's menu item does: lists the device's measurements through TopoService, lets
+        // the selection window's view model hold the chosen one and imports it. Returns the
+        // listing and the upload the web service stored (null when none was made).
+        (ICollection<MeasurementInfo> Listed, string Upload) SelectAndImport(TopographerModel model, string hostname, string search, Func<IEnumerable<MeasurementInfo>, MeasurementInfo> choose)
+        {
+            var device = new TopographerConfigurationElement(model.ToString(), model) { AutoImport = false, Hostname = hostname };
+            WriteSection("alice", "secret", device);
+            var service = new TopoService(AppDomain.CurrentDomain);
+            bool imported = false;
+            service.MeasurementImported += (s, e) => imported = true;
+            service.Initialize();
+            try
+            {
+                var listed = service.GetAllMeasurements(model, search);
+                var selection = new SelectMeasurementToImportViewModel { Measurements = new ObservableCollection<MeasurementInfo>(listed) };
+                selection.SelectedMeasurement = choose(selection.Measurements);
+                service.ImportMeasurement(model, selection.SelectedMeasurement);
+                return (listed, imported ? Directory.GetFiles(_web.Uploads).OrderBy(File.GetLastWriteTimeUtc).Select(File.ReadAllText).Last() : null);
+            }
+            finally
+            {
+                service.Dispose();
+            }
+        }
+
+        [Fact]
+        public void DnEyeScannerListsTheFoundPatientsMeasurementsAndImportsTheChosenOne()
+        {
+            using (new DeviceService("dneyescanner", 8443, "aberrometer", "PASSWORD_PLACEHOLDER"))
+            {
+                var (listed, upload) = SelectAndImport(TopographerModel.DnEyeScanner, "localhost", "jans", all => all.Single(m => m.Id == "M1"));
+                Assert.Equal(new[] { "M1", "M2" }, listed.Select(m => m.Id).ToArray());
+                Assert.All(listed, m => Assert.Equal("P100", m.PatId));
+                var import = JsonConvert.DeserializeObject<ImportTopographicMeasurementsModel>(upload);
+                var right = import.RightMeasurements.Single();
+                Assert.Equal("Jansen", right.ClientData.LastName);
+                Assert.Equal(new DateTime(2026, 11, 2, 9, 15, 0), right.Performed);
+                Assert.Equal(-1.25m, right.RefractionData.Sphere);
+                // The 6 mm point is dropped; heights are turned into distances below the highest point.
+                Assert.Equal(new[] { 0.09, 0.08, 0.05, 0.0 }, right.CylindricalCoordinatesData.Select(c => Math.Round(c.Height, 6)).ToArray());
+                Assert.Equal(Math.PI / 2, right.CylindricalCoordinatesData[1].Angle, 6);
+                Assert.Null(import.LeftMeasurements.Single().RefractionData);
+            }
+        }
+
+
+        // Nothing listens on the configured host: the client's error reaches the caller, as the
+        // host's menu item has no handler of its own.
+        [Fact]
+        public void DeviceServiceThatDoesNotAnswerFailsTheListing()
+        {
+            var error = Record.Exception(() => SelectAndImport(TopographerModel.DnEyeScanner, "127.0.0.2", "", all => all.First()));
+            Assert.IsAssignableFrom<System.ServiceModel.CommunicationException>(error);
         }
 
         // One export per topographer class, made from its reader, in tests/data/<model>.

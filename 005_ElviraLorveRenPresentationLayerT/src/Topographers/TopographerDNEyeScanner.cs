@@ -17,7 +17,6 @@ using System.Xml;
 using Elvira.LorveRen.PresentationLayer.TopoService.Configuration;
 using Elvira.LorveRen.PresentationLayer.TopoService.DNEyeScanner;
 using Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts;
-using Elvira.LorveRen.ServiceLayer.Service.Interface.Enums;
 using Elvira.LorveRen.Shared.MyElvira.Gateway;
 using log4net;
 
@@ -168,7 +167,8 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topographers
                 SendTimeout = TimeSpan.FromMinutes(10),
                 AllowCookies = false,
                 BypassProxyOnLocal = false,
-                MaxBufferSize = 16384000
+                MaxBufferSize = 16384000,
+                HostNameComparisonMode = HostNameComparisonMode.StrongWildcard
             };
 
             // Maximum incoming message size in bytes (16 Mb = 16.384.000 B)
@@ -188,6 +188,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topographers
             serviceBinding.Security.Mode = BasicHttpSecurityMode.Transport;
             serviceBinding.Security.Transport.ClientCredentialType = HttpClientCredentialType.Basic;
             serviceBinding.Security.Transport.ProxyCredentialType = HttpProxyCredentialType.None;
+            serviceBinding.Security.Transport.Realm = "";
             serviceBinding.Security.Message.ClientCredentialType = BasicHttpMessageCredentialType.UserName;
             serviceBinding.Security.Message.AlgorithmSuite = System.ServiceModel.Security.SecurityAlgorithmSuite.Default;
 
