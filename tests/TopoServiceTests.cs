@@ -261,6 +261,25 @@ namespace Tests
         }
 
 
+        [Fact]
+        public void IProfilerListsItsTopographiesNewestFirstAndImportsTheChosenOne()
+        {
+            using (new DeviceService("iprofiler", 8036, "iProfPublicUser", "<IPROFILER_PASSWORD>"))
+            {
+                var (listed, upload) = SelectAndImport(TopographerModel.Iprofiler, "localhost", "", all => all.Single(m => m.Id == "12"));
+                // The wavefront-only measurement 13 is not listed.
+                Assert.Equal(new[] { "12", "11" }, listed.Select(m => m.Id).ToArray());
+                var import = JsonConvert.DeserializeObject<ImportTopographicMeasurementsModel>(upload);
+                var left = import.LeftMeasurements.Single();
+                Assert.Equal("Piet Smit", left.ClientData.LastName);
+                Assert.Equal(new DateTime(2026, 12, 10, 16, 5, 0), left.Performed);
+                Assert.Equal(new decimal?[] { -1.50m, -0.25m }, new[] { left.RefractionData.Sphere, left.RefractionData.Cylinder });
+                // The 5.5 mm point is dropped.
+                Assert.Equal(new[] { 0.04, 0.0 }, left.CylindricalCoordinatesData.Select(c => Math.Round(c.Height, 6)).ToArray());
+                Assert.Equal(175, import.RightMeasurements.Single().RefractionData.Axis);
+            }
+        }
+
         // Nothing listens on the configured host: the client's error reaches the caller, as the
         // host's menu item has no handler of its own.
         [Fact]

@@ -186,7 +186,8 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topographers
 				SendTimeout = TimeSpan.FromMinutes(1),
 				AllowCookies = false,
 				BypassProxyOnLocal = false,
-				MaxBufferSize = 16384000
+				MaxBufferSize = 16384000,
+				HostNameComparisonMode = HostNameComparisonMode.StrongWildcard
 			};
 
 			serviceBinding.MaxReceivedMessageSize = serviceBinding.MaxBufferSize;
@@ -200,9 +201,10 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topographers
 			serviceBinding.ReaderQuotas.MaxArrayLength = 16384;
 			serviceBinding.ReaderQuotas.MaxBytesPerRead = 4096;
 			serviceBinding.ReaderQuotas.MaxNameTableCharCount = 16384;
-			serviceBinding.Security.Mode = BasicHttpSecurityMode.TransportCredentialOnly;
+			serviceBinding.Security.Mode = BasicHttpSecurityMode.Transport;
 			serviceBinding.Security.Transport.ClientCredentialType = HttpClientCredentialType.Basic;
 			serviceBinding.Security.Transport.ProxyCredentialType = HttpProxyCredentialType.None;
+			serviceBinding.Security.Transport.Realm = "";
 			serviceBinding.Security.Message.ClientCredentialType = BasicHttpMessageCredentialType.UserName;
 			serviceBinding.Security.Message.AlgorithmSuite = System.ServiceModel.Security.SecurityAlgorithmSuite.Default;
 			// handling certificate validation
