@@ -280,6 +280,23 @@ namespace Tests
             }
         }
 
+        [Fact]
+        public void ZeissPmsListsTheFoundPatientsMeasurementsAndImportsTheChosenOne()
+        {
+            using (new DeviceService("zeisspms", 80))
+            {
+                var (listed, upload) = SelectAndImport(TopographerModel.ZeissPms, "localhost", "iss", all => all.First());
+                Assert.Equal(new[] { "PMS-7-2", "PMS-7-1" }, listed.Select(m => m.Id).ToArray());
+                var import = JsonConvert.DeserializeObject<ImportTopographicMeasurementsModel>(upload);
+                // The result of unknown laterality is skipped.
+                Assert.Empty(import.RightMeasurements);
+                var left = import.LeftMeasurements.Single();
+                Assert.Equal("Visser", left.ClientData.LastName);
+                Assert.Equal(80, left.RefractionData.Axis);
+                Assert.Equal(new[] { 0.07, 0.05, 0.0 }, left.CylindricalCoordinatesData.Select(c => Math.Round(c.Height, 6)).ToArray());
+            }
+        }
+
         // Nothing listens on the configured host: the client's error reaches the caller, as the
         // host's menu item has no handler of its own.
         [Fact]

@@ -1,7 +1,7 @@
 /*
  * Stand-ins for the device services that TopoService lists and imports measurements from, on
  * loopback only. Usage: DeviceServices.exe SERVICE PORT DATAFILE [USER PASSWORD]
- *   SERVICE is dneyescanner or iprofiler; DATAFILE holds the patients and measurements
+ *   SERVICE is dneyescanner, iprofiler or zeisspms; DATAFILE holds the patients and measurements
  *   it serves (see data/). With USER and PASSWORD it serves HTTPS with a certificate made by
  *   openssl at its start and wants HTTP Basic authentication with that pair (401 otherwise), as
  *   the DN EyeScanner and iProfiler bindings demand; without them it serves plain HTTP.
@@ -34,6 +34,7 @@ namespace DeviceServices
             {
                 case "dneyescanner": service = new DnEyeScanner(data).Answer; break;
                 case "iprofiler": service = new IProfiler(data).Answer; break;
+                case "zeisspms": service = new ZeissPms(data).Answer; break;
                 default: throw new ArgumentException("Unknown service " + args[0]);
             }
             string credentials = args.Length > 4 ? Convert.ToBase64String(Encoding.UTF8.GetBytes(args[3] + ":" + args[4])) : null;
