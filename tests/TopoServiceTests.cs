@@ -136,7 +136,12 @@ namespace Tests
             {
                 return null;
             }
-            // A reader may upload one export more than once; the last upload of this model counts.
+            return LastUpload(model);
+        }
+
+        // A reader may upload one export more than once; the last upload of this model counts.
+        string LastUpload(TopographerModel model)
+        {
             return Directory.GetFiles(_web.Uploads).OrderBy(File.GetLastWriteTimeUtc).Select(File.ReadAllText)
                 .Last(upload => upload.Contains("\"TopographerModel\":\"" + model + "\""));
         }
@@ -232,7 +237,7 @@ namespace Tests
                 var selection = new SelectMeasurementToImportViewModel { Measurements = new ObservableCollection<MeasurementInfo>(listed) };
                 selection.SelectedMeasurement = choose(selection.Measurements);
                 service.ImportMeasurement(model, selection.SelectedMeasurement);
-                return (listed, imported ? Directory.GetFiles(_web.Uploads).OrderBy(File.GetLastWriteTimeUtc).Select(File.ReadAllText).Last() : null);
+                return (listed, imported ? LastUpload(model) : null);
             }
             finally
             {
