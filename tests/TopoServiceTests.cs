@@ -302,6 +302,30 @@ namespace Tests
             }
         }
 
+        // As the host's Visionix menu item hands on a chosen .zip: one text export per eye inside,
+        // read through TopoService into one upload.
+        [Fact]
+        public void VisionixImportsBothEyesOfAChosenZip()
+        {
+            WriteSection("alice", "secret", Device(TopographerModel.Visionix, Path.GetTempPath()));
+            string zipPath = Path.Combine(Path.GetTempPath(), "visionix-" + Guid.NewGuid().ToString("N") + ".zip");
+            using (var zip = new Ionic.Zip.ZipFile())
+            {
+                zip.AddEntry("exam/lefttopo.txt", "Surname=Vix\nFirstname=Ada\nN_Rings=1\nN_Phy=1\nHeight_0 0.3\nRadii_0 1.5");
+                zip.AddEntry("exam/righttopo.txt", "Surname=Vix\nN_Rings=1\nN_Phy=1\nHeight_0 0.2\nRadii_0 2.5");
+                zip.Save(zipPath);
+            }
+            var service = new TopoService(AppDomain.CurrentDomain);
+            service.Initialize();
+            service.ImportMeasurement(TopographerModel.Visionix, zipPath);
+            service.Dispose();
+            File.Delete(zipPath);
+            var import = JsonConvert.DeserializeObject<ImportTopographicMeasurementsModel>(LastUpload(TopographerModel.Visionix));
+            Assert.Equal("Ada", import.RightMeasurements.Single().ClientData.FirstName);
+            Assert.Equal(1.5, import.LeftMeasurements.Single().CylindricalCoordinatesData.Single().Radius);
+            Assert.Equal(2.5, import.RightMeasurements.Single().CylindricalCoordinatesData.Single().Radius);
+        }
+
         // Nothing listens on the configured host: the client's error reaches the caller, as the
         // host's menu item has no handler of its own.
         [Fact]

@@ -113,7 +113,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topographers
         /// Builds a single measurement from every line of one file. Keys are matched by substring,
         /// and the first matching branch wins, so the order of these checks matters.
         /// </summary>
-        private static Ret700Data LoadData(Ret700Data topoData, IEnumerable<string> lines, string odos)
+        protected static Ret700Data LoadData(Ret700Data topoData, IEnumerable<string> lines, string odos)
         {
             if (topoData == null)
             {
