@@ -92,12 +92,19 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topographers
 
         private Ret700Data LoadTXT(string fileName)
         {
-            var odos = "";
             // The read is retried up to 10 times through FileHelper, because the device may still
             // hold the file open.
             var lines = FileHelper.ReadAllLines(fileName, 10);
-            // The eye is taken only from the file name: "lefttopo" means OS and "righttopo" means
-            // OD. Any other name leaves Odos empty, and the measurement is later filed as left.
+            return LoadData(null, lines, GetOdos(fileName));
+        }
+
+        /// <summary>
+        /// The eye is taken only from the file name: "lefttopo" means OS and "righttopo" means
+        /// OD. Any other name leaves Odos empty, and the measurement is later filed as left.
+        /// </summary>
+        protected static string GetOdos(string fileName)
+        {
+            var odos = "";
             if (fileName.ToLower().Contains("lefttopo"))
             {
                 odos = "OS";
@@ -106,7 +113,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topographers
             {
                 odos = "OD";
             }
-            return LoadData(null, lines, odos);
+            return odos;
         }
 
         /// <summary>

@@ -31,9 +31,8 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topographers
             {
                 foreach (var entry in zip.Entries)
                 {
-                    var entryName = entry.FileName.ToLower();
-                    var odos = entryName.Contains("lefttopo") ? "OS" : entryName.Contains("righttopo") ? "OD" : null;
-                    if (odos == null || Path.GetExtension(entryName) != ".txt")
+                    var odos = GetOdos(entry.FileName);
+                    if (odos == "" || !".txt".Equals(Path.GetExtension(entry.FileName), StringComparison.OrdinalIgnoreCase))
                     {
                         continue;
                     }
