@@ -52,7 +52,7 @@ namespace Tests
         }
 
         [Fact]
-        public void MissingArgumentFileIsSkippedAndTriggerStillWritten()
+        public void MissingArgumentFileIsSkippedButAFailedMoveWritesNoTrigger()
         {
             var root = NewRoot();
             var a = Path.Combine(root, "a.dat");
@@ -63,6 +63,20 @@ namespace Tests
             Assert.True(File.Exists(Path.Combine(target, "a.dat")));
             Assert.False(File.Exists(Path.Combine(target, "nothere.dat")));
             Assert.True(File.Exists(Path.Combine(target, "import.trigger")));
+
+            // A folder in the target holding the first file's name makes its move fail.
+            root = NewRoot();
+            a = Path.Combine(root, "a.dat");
+            var b = Path.Combine(root, "b.dat");
+            File.WriteAllText(a, "A");
+            File.WriteAllText(b, "B");
+            Directory.CreateDirectory(Path.Combine(root, "target", "a.dat"));
+
+            target = Run(root, a, b);
+
+            Assert.True(File.Exists(a));
+            Assert.False(File.Exists(Path.Combine(target, "b.dat")));
+            Assert.False(File.Exists(Path.Combine(target, "import.trigger")));
         }
     }
 }

@@ -57,13 +57,15 @@ namespace TorsaRia
                                 {
                                     File.Delete(destFile);
                                     // Move fails if the target exists, hence the delete; on any
-                                    // failure the remaining arguments are skipped but the trigger
-                                    // file is still written.
+                                    // failure the remaining arguments are skipped and no trigger
+                                    // file is written, so the importer does not start on a part.
                                     File.Move(fullPath, destFile);
                                 }
-                                catch
+                                catch (Exception e)
                                 {
-                                    break;
+                                    Console.Error.WriteLine(e.Message);
+                                    Environment.ExitCode = 1;
+                                    return;
                                 } 
                             }
                         }
