@@ -77,7 +77,7 @@ namespace Tests
         [Fact]
         public void TextBoxHintShowsOnlyForEmptyTextAndDialogButtonsGiveTheirResults()
         {
-            bool hintWithText = true, hintEmpty = false;
+            bool hintWithText = true, hintEmpty = false, hintFocused = true;
             var result = Open(form =>
             {
                 var box = Field<ctrl_TextBox>(form, "txt_SavePath");
@@ -86,6 +86,10 @@ namespace Tests
                 hintWithText = hint.Visible;
                 box.Text = "";
                 hintEmpty = hint.Visible;
+                box.Focus();
+                box.Text = "/y";
+                box.Text = "";
+                hintFocused = hint.Visible;
                 var buttons = Field<ctrl_DialogButtons>(form, "ctrl_DialogButtons1");
                 Assert.False(buttons.btn_Cancel.Visible);
                 buttons.Buttons = MessageBoxButtons.OKCancel;
@@ -94,6 +98,7 @@ namespace Tests
             });
             Assert.False(hintWithText);
             Assert.True(hintEmpty);
+            Assert.False(hintFocused);
             Assert.Equal(DialogResult.Cancel, result);
         }
     }

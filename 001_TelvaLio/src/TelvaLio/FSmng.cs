@@ -275,11 +275,12 @@ namespace TelvaLio
                 try
                 {
                     Directory.Delete(dir, true);
-                    while (Directory.Exists(dir))
+                    // A delete another process keeps pending is waited for a second at most.
+                    for (int j = 0; j < 100 && Directory.Exists(dir); j++)
                     {
                         Thread.Sleep(10);
                     }
-                    deleted = true;
+                    deleted = !Directory.Exists(dir);
                 }
                 catch (IOException)
                 {
@@ -316,11 +317,12 @@ namespace TelvaLio
                 try
                 {
                     File.Delete(file);
-                    while (File.Exists(file))
+                    // A delete another process keeps pending is waited for a second at most.
+                    for (int j = 0; j < 100 && File.Exists(file); j++)
                     {
                         Thread.Sleep(10);
                     }
-                    deleted = true;
+                    deleted = !File.Exists(file);
                 }
                 catch (IOException)
                 {

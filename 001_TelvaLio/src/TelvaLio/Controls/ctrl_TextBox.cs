@@ -25,9 +25,9 @@ namespace TelvaLio.Controls
             get { return base.Text; }
             set
             {
-                // Assigns, then shows the hint only for null or empty text; typed text never
-                // passes through here.
-                lbl_InnerText.Visible = string.IsNullOrEmpty(base.Text = value);
+                // Assigns, then shows the hint only for null or empty text outside the focused
+                // box (OnGotFocus hides it there); typed text never passes through here.
+                lbl_InnerText.Visible = string.IsNullOrEmpty(base.Text = value) && !Focused;
             }
         }
         

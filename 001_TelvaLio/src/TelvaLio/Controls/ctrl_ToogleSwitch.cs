@@ -257,7 +257,7 @@ namespace TelvaLio.Controls
         protected override void OnMouseMove(MouseEventArgs e)
         {
             base.OnMouseMove(e);
-            if (IsInDesignMode && (e.Button & MouseButtons.Left) == MouseButtons.Left)
+            if (!IsInDesignMode && (e.Button & MouseButtons.Left) == MouseButtons.Left)
                 if (!ClientRectangle.Contains(e.Location) && m_State == PushButtonState.Pressed) OnMouseLeave(e);
         }
 
