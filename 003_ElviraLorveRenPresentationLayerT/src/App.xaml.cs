@@ -69,7 +69,10 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Host
             // Turns off hardware acceleration for all WPF rendering in this process.
             RenderOptions.ProcessRenderMode = RenderMode.SoftwareOnly;
 
-            CheckIfAlreadyRunning();
+            if (CheckIfAlreadyRunning())
+            {
+                return;
+            }
             CreateTrayIcon();
 
             AutoUpdater.Start(UpdateUrl);
@@ -87,11 +90,14 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Host
                 _topoService.Initialize();
                 _topoService.Start();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 // Any exception from construction, subscription, Initialize or Start ends up here;
-                // Dispose then disposes the service if the constructor got that far.
-                Dispose();
+                // it is logged and shown, Dispose then disposes the service if the constructor got
+                // that far, and the program ends, as its menu items need the service.
+                Log.Error("TopoService could not be started", ex);
+                MessageBox.Show(ex.Message);
+                CloseApplicationClick(this, EventArgs.Empty);
             }
         }
 
@@ -160,7 +166,10 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Host
         {
             string hostname = string.Empty;
             // Starts empty; the text box contents are written back through ref.
-            ShowInputDialog(ref hostname);
+            if (ShowInputDialog(ref hostname) != System.Windows.Forms.DialogResult.OK)
+            {
+                return;
+            }
 
             var measurements = _topoService.GetAllMeasurements(TopographerModel.ZeissPms, hostname);
 
@@ -195,7 +204,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Host
             );
         }
 
-        private static void CheckIfAlreadyRunning()
+        private static bool CheckIfAlreadyRunning()
         {
             bool createdNew;
             // createdNew is false when another process already has a mutex with this name open.
@@ -206,6 +215,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Host
                 MessageBox.Show(Elvira.LorveRen.PresentationLayer.TopoService.Host.Resources.ProgramAlreadyRunning);
                 Application.Current.Shutdown();
             }
+            return !createdNew;
         }
 
         private void VisionixMenuItemClicked(object sender, EventArgs e)
@@ -261,7 +271,10 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Host
         private void ProfilerMenuItemClicked(object sender, EventArgs args)
         {
             string hostname = string.Empty;
-            ShowInputDialog(ref hostname);
+            if (ShowInputDialog(ref hostname) != System.Windows.Forms.DialogResult.OK)
+            {
+                return;
+            }
 
             var measurements = _topoService.GetAllMeasurements(TopographerModel.Iprofiler, hostname);
 
@@ -300,7 +313,10 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Host
         private void DnEyeScannerMenuItemClicked(object sender, EventArgs args)
         {
             string hostname = string.Empty;
-            ShowInputDialog(ref hostname);
+            if (ShowInputDialog(ref hostname) != System.Windows.Forms.DialogResult.OK)
+            {
+                return;
+            }
 
             var measurements = _topoService.GetAllMeasurements(TopographerModel.DnEyeScanner, hostname);
 
@@ -529,6 +545,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Host
             // Read after the modal dialog closes; a form shown with ShowDialog is hidden rather
             // than disposed on close, so the text box still holds the typed value.
             input = textBox.Text;
+            inputBox.Dispose();
             return result;
         }
     }
