@@ -92,7 +92,7 @@ namespace Tests
         // Starts TopoService with one device of the model watching an empty folder, writes the
         // files of tests/data/<model> (or the given ones) into it in name order and waits for the
         // import's outcome. Returns the upload the web service stored, or null when none was made.
-        string Import(TopographerModel model, string folder = null, Action<TopoService> subscribe = null, string userName = "alice", Action<string> write = null, Action<string> prepare = null, bool autoImport = true)
+        string Import(TopographerModel model, string folder = null, Action<TopoService> subscribe = null, string userName = "alice", Action<string> write = null, Action<string> prepare = null, bool autoImport = true, int waitSeconds = 30)
         {
             folder = folder ?? Path.Combine(Path.GetTempPath(), model.ToString().ToLowerInvariant() + "-" + Guid.NewGuid().ToString("N").Substring(0, 8));
             Directory.CreateDirectory(folder);
@@ -124,7 +124,7 @@ namespace Tests
                 {
                     File.Move(file, Path.Combine(folder, Path.GetFileName(file)));
                 }
-                done.Wait(TimeSpan.FromSeconds(30));
+                done.Wait(TimeSpan.FromSeconds(waitSeconds));
             }
             finally
             {
@@ -372,11 +372,22 @@ namespace Tests
         public void NidekMagellanReadsRadiusThenHeightBlocks()
         {
             string line = "0 " + string.Join(" ", Enumerable.Repeat("1.5", 60));
-            string upload = Import(TopographerModel.NidekMagellan, write: folder => File.WriteAllText(Path.Combine(folder, "exam od .txt"),
-                "PATIENT: Magel\n" + string.Join("\n", Enumerable.Repeat(line, 360)) + "\n" + string.Join("\n", Enumerable.Repeat(line.Replace("1.5", "0.5"), 360))));
+            string blocks = string.Join("\n", Enumerable.Repeat(line, 360)) + "\n" + string.Join("\n", Enumerable.Repeat(line.Replace("1.5", "0.5"), 360));
+            string upload = Import(TopographerModel.NidekMagellan, write: folder => File.WriteAllText(Path.Combine(folder, "exam od .txt"), "PATIENT: Magel\n" + blocks));
             Assert.Contains("\"LastName\":\"Magel\"", upload);
             Assert.Contains("\"LeftMeasurements\":[],", upload);
             Assert.Contains("\"Radius\":1.5,\"Height\":0.5", upload);
+
+            // A chosen file keeps its name's case; its OD marker still means the right eye.
+            string chosen = Path.Combine(Path.GetTempPath(), "exam OD " + Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllText(chosen, "PATIENT: Chosen\n" + blocks);
+            var service = new TopoService(AppDomain.CurrentDomain);
+            service.Initialize();
+            service.ImportMeasurement(TopographerModel.NidekMagellan, chosen);
+            service.Dispose();
+            upload = LastUpload(TopographerModel.NidekMagellan);
+            Assert.Contains("\"LastName\":\"Chosen\"", upload);
+            Assert.Contains("\"LeftMeasurements\":[],", upload);
         }
 
         [Fact]
@@ -397,6 +408,51 @@ namespace Tests
                 write: folder => File.WriteAllText(Path.Combine(folder, "trigger.trg"), ""),
                 prepare: folder => File.WriteAllText(Path.Combine(folder, "Patient.txt"), "Doe\nJane\n2\n1\n1980\n")));
             Assert.Equal("Error while uploading measurement", message);
+        }
+
+        // Faults in single readers: files named or held as devices and users leave them.
+        [Fact]
+        public void ReadersTakeEachExportAsItStands()
+        {
+            // Oculus: the birth date in the trigger file follows the format TOPO.INI gives (DMY, '.').
+            var topoIni = new byte[12];
+            topoIni[11] = (byte)'.';
+            string upload = Import(TopographerModel.OculusKeratograph, write: folder => File.WriteAllText(Path.Combine(folder, "trigger.trg"), "Doe;Jane;x;02.01.1980"),
+                prepare: folder =>
+                {
+                    File.WriteAllBytes(Path.Combine(folder, "TOPO.INI"), topoIni);
+                    File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../data/OculusKeratograph/CORNEA.OD"), Path.Combine(folder, "CORNEA.OD"));
+                });
+            Assert.Contains("\"BirthDate\":\"" + new DateTime(1980, 1, 2).ToShortDateString() + "\"", upload);
+
+            // MediWorks: each case of a two-eye export gets its own map.
+            string exam = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../data/MediWorksDea520/exam.mwf"));
+            int start = exam.IndexOf("<Dea520Case>"), end = exam.IndexOf("</Dea520ExportFile>");
+            string rightCase = exam.Substring(start, end - start).Replace("Left", "Right").Replace("-999</Data>", "0.4</Data>");
+            upload = Import(TopographerModel.MediWorksDea520, write: folder => File.WriteAllText(Path.Combine(folder, "exam.mwf"), exam.Insert(end, rightCase)));
+            var import = JsonConvert.DeserializeObject<ImportTopographicMeasurementsModel>(upload);
+            Assert.Equal(3, import.LeftMeasurements.Single().CylindricalCoordinatesData.Count);
+            Assert.Equal(4, import.RightMeasurements.Single().CylindricalCoordinatesData.Count);
+
+            // Shin Nippon: an export the device software still holds open is read.
+            FileStream held = null;
+            upload = Import(TopographerModel.ShinNippon, waitSeconds: 5, write: folder =>
+            {
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../data/ShinNippon/exam.nif"), Path.Combine(folder, "exam.nif"));
+                held = new FileStream(Path.Combine(folder, "exam.nif"), FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite);
+            });
+            held.Dispose();
+            Assert.Contains("\"Radius\":2.0,\"Height\":0.5", upload);
+
+            // Keratron Scout: a file without extension beside an export is no trigger.
+            Assert.Null(Import(TopographerModel.KeratronScout, waitSeconds: 5, write: folder =>
+            {
+                foreach (var file in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../data/KeratronScout")).Where(f => !f.EndsWith(".trg")))
+                {
+                    File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
+                }
+                File.WriteAllText(Path.Combine(folder, "q"), "");
+            }));
         }
 
         // A file the reader cannot use is skipped without an event, and the next one is imported.
@@ -442,6 +498,11 @@ namespace Tests
                 write: folder => File.WriteAllText(Path.Combine(folder, "exam.hit"), Grid(21, 256, "0.25")));
             Assert.Contains("\"Reference\":\"exam\"", upload);
             Assert.Contains("\"Radius\":1.5,\"Height\":0.25", upload);
+
+            // An "r" inside a left eye's name does not make it the right eye.
+            upload = Import(TopographerModel.TomeyRt6000, prepare: folder => File.WriteAllText(Path.Combine(folder, "ruth l.RAD"), Grid(21, 256, "1.5")),
+                write: folder => File.WriteAllText(Path.Combine(folder, "ruth l.hit"), Grid(21, 256, "0.25")));
+            Assert.Contains("\"RightMeasurements\":[]", upload);
         }
 
         [Fact]
@@ -456,6 +517,13 @@ namespace Tests
             Assert.Contains("\"LastName\":\"Tome\"", upload);
             Assert.Contains("\"Performed\":\"2020-03-04T10:11:12\"", upload);
             Assert.Contains("\"Radius\":1.5,\"Height\":0.25", upload);
+
+            // Without a topography tag line the export is not a topography.
+            string csv = Path.GetTempFileName();
+            File.WriteAllText(csv, "[PT_NM],Tome,x\n");
+            Assert.Equal(Elvira.LorveRen.PresentationLayer.TopoService.Tomey.Rt7000CsvFile.ImportedTypeEnum.Other, new Elvira.LorveRen.PresentationLayer.TopoService.Tomey.Rt7000CsvFile(csv).ImportType);
+            File.WriteAllText(csv, "[FM_IF],1,2\n");
+            Assert.Equal(Elvira.LorveRen.PresentationLayer.TopoService.Tomey.Rt7000CsvFile.ImportedTypeEnum.Topo, new Elvira.LorveRen.PresentationLayer.TopoService.Tomey.Rt7000CsvFile(csv).ImportType);
         }
 
         // The reader lower-cases the new file's path, so a lower-case ".dat" file completes the
@@ -482,6 +550,9 @@ namespace Tests
         [Fact]
         public void Topcon8100Krp32ReadsTheMainFileAndItsHeightMap()
         {
+            // Version 145 is read as the versions beside it are.
+            foreach (byte version in new byte[] { 146, 145 })
+            {
             string upload = Import(TopographerModel.Topcon8100Krp32, prepare: folder =>
             {
                 var map = new byte[120 * 128 * 2];
@@ -490,7 +561,7 @@ namespace Tests
             }, write: folder =>
             {
                 var krp = new byte[14500];
-                krp[10] = 146;
+                krp[10] = version;
                 krp[11] = 1;
                 krp[16] = 1;
                 System.Text.Encoding.ASCII.GetBytes(" -1.50 -0.50 90").CopyTo(krp, 14480);
@@ -499,6 +570,7 @@ namespace Tests
             Assert.Contains("\"Reference\":\"kp000001\"", upload);
             Assert.Contains("\"Sphere\":-1.5,\"Cylinder\":-0.5,\"Axis\":90", upload);
             Assert.Contains("\"Radius\":0.5,\"Height\":0.5", upload);
+            }
         }
 
         // Pentacam CSP: the corneo-scleral map matrix (201 columns) is read beside the Oculus files.

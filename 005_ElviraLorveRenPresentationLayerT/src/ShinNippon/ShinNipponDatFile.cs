@@ -47,7 +47,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.ShinNippon
 
         private void ReadFile(string filename)
         {
-            using (BinaryReader reader = new BinaryReader(File.Open(filename, FileMode.Open)))
+            using (BinaryReader reader = new BinaryReader(File.Open(filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
             {
                 // The signature is matched with Contains, so surrounding padding does not matter.
                 // Either of the two signatures is accepted.

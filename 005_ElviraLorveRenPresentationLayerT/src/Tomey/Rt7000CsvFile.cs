@@ -65,6 +65,8 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Tomey
 
             RightEye = new EyeSide();
             LeftEye = new EyeSide();
+            // Topo only once a topography tag line is read.
+            ImportType = ImportedTypeEnum.Other;
 
             Load();
         }

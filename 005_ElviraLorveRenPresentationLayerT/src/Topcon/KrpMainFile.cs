@@ -234,8 +234,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topcon
 
         /// <summary>
         /// Offset examples: version 128, left eye: 8720 + 158 = 8878. Version 146, left eye: 14480
-        /// + 174 = 14654. Version 145 passes the check in ReadFile but reaches the default case
-        /// here, so a set refraction bit throws InvalidOperationException.
+        /// + 174 = 14654. Version 145 keeps the increment of the versions before 146 (IncrV8xV90).
         /// </summary>
         private MarshallRefractionStruct GetRefractionStruct(Stream stream, Boolean right)
         {
@@ -247,6 +246,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topcon
                     keratometerOffset = 8720 + (right ? 0 : IncrV8xV90);
                     break;
                 case 144:
+                case 145:
                     keratometerOffset = 14480 + (right ? 0 : IncrV8xV90);
                     break;
                 case 146:
@@ -277,6 +277,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topcon
                     keratometerOffset = 8736 + (right ? 0 : IncrV8xV90);
                     break;
                 case 144:
+                case 145:
                     keratometerOffset = 14496 + (right ? 0 : IncrV8xV90);
                     break;
                 case 146:

@@ -89,11 +89,10 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topographers
         {
             if (e.ChangeType != WatcherChangeTypes.Created) return;
             // The path is lowercased before the extension test, so ".TRG" also matches, and this
-            // lowercased path is what goes on to ImportData; Contains is a substring test on the
-            // constant rather than an equality test.
+            // lowercased path is what goes on to ImportData; only the whole extension passes.
             var filePath = e.FullPath.ToLowerInvariant();
             var fileExtension = Path.GetExtension(filePath);
-            if (!ImportFileExtension.Contains(fileExtension))
+            if (ImportFileExtension != fileExtension)
                 return;
 
             ImportData(filePath);

@@ -51,7 +51,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topographers
             {
                 var extension = e.FullPath.ToLowerInvariant();
                 var fileName = Path.GetExtension(extension);
-                if (!ImportFileExtension.Contains(fileName))
+                if (ImportFileExtension != fileName)
                     return;
                 ImportData(extension);
             }

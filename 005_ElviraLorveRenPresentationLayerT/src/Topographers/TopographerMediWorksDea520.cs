@@ -86,11 +86,11 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topographers
         protected override void FileCreated(object sender, FileSystemEventArgs e)
         {
             if (e.ChangeType != WatcherChangeTypes.Created) return;
-            // The path is lowercased before the extension test, so ".MWF" also matches; Contains
-            // is a substring test on the constant rather than an equality test.
+            // The path is lowercased before the extension test, so ".MWF" also matches; only the
+            // whole extension passes.
             var filePath = e.FullPath.ToLowerInvariant();
             var fileExtension = Path.GetExtension(filePath);
-            if (!ImportFileExtension.Contains(fileExtension))
+            if (ImportFileExtension != fileExtension)
                 return;
 
             ImportData(filePath);
@@ -241,7 +241,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topographers
 
 
 
-                    XPathNavigator xPathNavCylindricalCoordinates = xPathNit.Current.SelectSingleNode("//Data/Map");
+                    XPathNavigator xPathNavCylindricalCoordinates = xPathNit.Current.SelectSingleNode("Data/Map");
                     IList<CylindricalCoordinateDataModel> cylindricalCoordinateData = GetCylindricalCoordinatesData(xPathNavCylindricalCoordinates);
 
                     // Every measurement in the file shares the same clientData instance.

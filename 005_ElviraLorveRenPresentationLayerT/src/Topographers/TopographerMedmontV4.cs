@@ -65,9 +65,8 @@ public class TopographerMedmontV4 : TopographerBase
       string filePath = e.FullPath.ToLowerInvariant();
       string extension = Path.GetExtension(filePath);
 
-      // This is a substring test against the configured extension, not an equality check. An empty
-      // extension counts as a match and goes on to parsing.
-      if(!ImportFileExtension.Contains(extension))
+      // Only the whole configured extension goes on to parsing.
+      if(ImportFileExtension != extension)
       {
         return;
       }

@@ -61,8 +61,8 @@ public class TopographerMyopiaExpert700 : TopographerBase
       string filePath = e.FullPath.ToLowerInvariant();
       string extension = Path.GetExtension(filePath);
 
-      // This is a substring match against ".xml", so any file with that extension is parsed.
-      if(!ImportFileExtension.Contains(extension))
+      // Any file with the ".xml" extension is parsed.
+      if(ImportFileExtension != extension)
       {
         return;
       }

@@ -64,9 +64,8 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topographers
 
             var file = e.FullPath.ToLowerInvariant();
             var extension = Path.GetExtension(file);
-            // ImportFileExtension is a string, so this is a substring test: ".txt", ".t" or "" all
-            // pass. The path was lower-cased first.
-            if (!ImportFileExtension.Contains(extension))
+            // Only the whole extension passes. The path was lower-cased first.
+            if (ImportFileExtension != extension)
             {
                 return;
             }
@@ -91,7 +90,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topographers
                 throw new Exception("Topographer/Exception/ImportFileInvalid");
             }
 
-            var fileName = Path.GetFileNameWithoutExtension(filePath);
+            var fileName = Path.GetFileNameWithoutExtension(filePath).ToLowerInvariant();
             var strings = FileHelper.ReadAllLines(filePath, 10);
 
             var clientData = GetClientData(strings);

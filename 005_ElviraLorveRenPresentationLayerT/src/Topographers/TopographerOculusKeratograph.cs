@@ -79,9 +79,9 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topographers
             TopographerConfigurationElement topographerConfiguration)
             : base(monitoringDirectories, serviceConfiguration, topographerConfiguration)
         {
-            // YMD is the default until GetDateFormat reads a valid TOPO.INI; DateSeperator stays
-            // '\0' until then, so ParseDate splits into one part and returns DateTime.MinValue.
+            // yyyy-mm-dd is the default until GetDateFormat reads a valid TOPO.INI.
             DateFormat = DateFormatEnum.YMD;
+            DateSeperator = '-';
         }
 
         #endregion
@@ -243,6 +243,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topographers
             if (File.Exists(csvFileName))
             {
                 string[] data = FileHelper.ReadAllLines(csvFileName, 10);
+                GetDateFormat(importFolder);
                 return GetPatientDataFromCsv(data);
             }
 

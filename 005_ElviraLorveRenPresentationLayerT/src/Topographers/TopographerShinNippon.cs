@@ -61,7 +61,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topographers
             }
             var fileName = e.FullPath.ToLowerInvariant();
             var extension = Path.GetExtension(fileName);
-            if (!ImportFileExtension.Contains(extension))
+            if (ImportFileExtension != extension)
             {
                 return;
             }

@@ -47,7 +47,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topographers
             }
             var fileName = e.FullPath.ToLowerInvariant();
             var extension = Path.GetExtension(fileName);
-            if (!ImportFileExtension.Contains(extension))
+            if (ImportFileExtension != extension)
             {
                 return;
             }
@@ -83,9 +83,9 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topographers
             // read.
             measurementData.ClientData.Reference = Path.GetFileNameWithoutExtension(filePathOnly);
 
-            // Any "R" anywhere in the file name, ignoring case, files the measurement as right.
-            // Everything else is left.
-            if ((!string.IsNullOrEmpty(filePathOnly) ? Path.GetFileName(filePathOnly).ToUpper().Contains("R") : filePath.ToUpper().Contains("R")))
+            // A file name (without extension) ending in "R", ignoring case, files the measurement
+            // as right, as for the Tms4. Everything else is left.
+            if ((!string.IsNullOrEmpty(filePathOnly) ? Path.GetFileNameWithoutExtension(filePathOnly).ToUpper().EndsWith("R") : Path.GetFileNameWithoutExtension(filePath).ToUpper().EndsWith("R")))
             {
                 importTopographicMeasurementsModel.RightMeasurements.Add(measurementData);
             }

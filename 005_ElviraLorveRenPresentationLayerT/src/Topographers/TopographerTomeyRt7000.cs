@@ -42,9 +42,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topographers
                 // so ".CSV" is accepted as well.
                 var createdItemFullPath = e.FullPath.ToLowerInvariant();
                 var extention = Path.GetExtension(createdItemFullPath);
-                // Contains checks against the constant string, so an empty extension or a fragment
-                // such as ".c" also passes. It is not an exact equality test.
-                if (!ImportFileExtension.Contains(extention))
+                if (ImportFileExtension != extention)
                 {
                     return;
                 }

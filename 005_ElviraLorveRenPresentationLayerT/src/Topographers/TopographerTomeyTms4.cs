@@ -72,8 +72,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topographers
             {
                 var createdItemFullPath = e.FullPath.ToLowerInvariant();
                 var extention = Path.GetExtension(createdItemFullPath);
-                // Contains checks against ".dat", so an empty extension also passes this filter.
-                if (!ImportFileExtension.Contains(extention))
+                if (ImportFileExtension != extention)
                 {
                     return;
                 }
