@@ -212,11 +212,44 @@ namespace Tests
                     RedirectStandardOutput = true
                 });
                 _process.StandardOutput.ReadLine(); // "listening"
+                if (credentials.Length > 0)
+                {
+                    // As a site installs its device's own certificate: this user trusts the one
+                    // the stand-in serves, through Mono's cert-sync.
+                    using (var tcp = new TcpClient("127.0.0.1", port))
+                    using (var tls = new System.Net.Security.SslStream(tcp.GetStream(), false, (s, c, ch, e) => true))
+                    {
+                        tls.AuthenticateAsClient("localhost");
+                        _certificate = Convert.ToBase64String(tls.RemoteCertificate.GetRawCertData());
+                    }
+                    string file = Path.GetTempFileName();
+                    File.WriteAllText(file, "-----BEGIN CERTIFICATE-----\n" + _certificate + "\n-----END CERTIFICATE-----\n");
+                    Process.Start(new ProcessStartInfo("cert-sync", "--quiet --user " + file) { UseShellExecute = false }).WaitForExit();
+                    File.Delete(file);
+                }
             }
+
+            readonly string _certificate;
 
             public void Dispose()
             {
                 _process.Kill();
+                Untrust();
+            }
+
+            public void Untrust()
+            {
+                if (_certificate != null)
+                {
+                    var stores = new[] { ".mono/new-certs/Trust", ".mono/certs/Trust" }.Select(d => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), d));
+                    foreach (var trusted in stores.Where(Directory.Exists).SelectMany(Directory.GetFiles))
+                    {
+                        if (File.ReadAllText(trusted).Replace("\n", "").Contains(_certificate) || Convert.ToBase64String(File.ReadAllBytes(trusted)) == _certificate)
+                        {
+                            File.Delete(trusted);
+                        }
+                    }
+                }
             }
         }
 
@@ -326,13 +359,21 @@ namespace Tests
             Assert.Equal(2.5, import.RightMeasurements.Single().CylindricalCoordinatesData.Single().Radius);
         }
 
-        // Nothing listens on the configured host: the client's error reaches the caller, as the
-        // host's menu item has no handler of its own.
+        // Nothing listens on the configured host, or its certificate is not trusted: the client's
+        // error reaches the caller, as the host's menu item has no handler of its own.
         [Fact]
-        public void DeviceServiceThatDoesNotAnswerFailsTheListing()
+        public void DeviceServiceThatDoesNotAnswerOrIsNotTrustedFailsTheListing()
         {
             var error = Record.Exception(() => SelectAndImport(TopographerModel.DnEyeScanner, "127.0.0.2", "", all => all.First()));
             Assert.IsAssignableFrom<System.ServiceModel.CommunicationException>(error);
+
+            // Nor is a device whose certificate this machine does not trust listed.
+            using (var device = new DeviceService("dneyescanner", 8443, "aberrometer", "PASSWORD_PLACEHOLDER"))
+            {
+                device.Untrust();
+                error = Record.Exception(() => SelectAndImport(TopographerModel.DnEyeScanner, "localhost", "", all => all.First()));
+                Assert.Contains("TrustFailure", error?.Message);
+            }
         }
 
         // One export per topographer class, made from its reader, in tests/data/<model>.

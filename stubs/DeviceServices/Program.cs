@@ -50,12 +50,14 @@ namespace DeviceServices
             }
         }
 
-        // A self-signed certificate for localhost, made by openssl in a temporary folder.
+        // A self-signed certificate for localhost, made by openssl in a temporary folder; its
+        // subject names the folder too, so each start's certificate is trusted on its own.
         static X509Certificate2 MakeCertificate()
         {
-            string folder = Path.Combine(Path.GetTempPath(), "deviceservices-" + Guid.NewGuid().ToString("N"));
+            string name = "deviceservices-" + Guid.NewGuid().ToString("N");
+            string folder = Path.Combine(Path.GetTempPath(), name);
             Directory.CreateDirectory(folder);
-            Run("req -x509 -newkey rsa:2048 -nodes -days 2 -subj /CN=localhost -keyout key.pem -out cert.pem", folder);
+            Run("req -x509 -newkey rsa:2048 -nodes -days 2 -subj /CN=localhost/O=" + name + " -keyout key.pem -out cert.pem", folder);
             Run("pkcs12 -export -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1 -inkey key.pem -in cert.pem -out cert.pfx -passout pass:", folder);
             var certificate = new X509Certificate2(Path.Combine(folder, "cert.pfx"), "");
             Directory.Delete(folder, true);

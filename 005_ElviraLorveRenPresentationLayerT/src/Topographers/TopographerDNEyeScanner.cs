@@ -202,10 +202,8 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topographers
             if (sslPolicyErrors == SslPolicyErrors.None)
                 return true;
 
-            // The scanner uses its own certificate; only its configured host is exempted.
-            return sender is HttpWebRequest request &&
-                   string.Equals(request.RequestUri.Host, TopographerConfiguration.Hostname,
-                       StringComparison.OrdinalIgnoreCase);
+            // The scanner's own certificate counts only once this machine trusts it for its host.
+            return false;
         }
 
 

@@ -222,9 +222,8 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topographers
 				return true;
 			}
 
-			// Only the configured iProfiler host may use a certificate of its own
-			return sender is System.Net.HttpWebRequest request
-				&& string.Equals(request.RequestUri.Host, TopographerConfiguration.Hostname, StringComparison.OrdinalIgnoreCase);
+			// A certificate of the iProfiler's own counts only once this machine trusts it for its host
+			return false;
 		}
 
 		private PatientDataClient GetPatientDataClient()
