@@ -23,6 +23,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService
         #region Fields
 
         private readonly ILog _log = LogManager.GetLogger(typeof(TopoService));
+        private readonly AppDomain _appDomain;
 
         protected List<TopographerBase> Topographers;
 
@@ -35,6 +36,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService
         /// </summary>
         public TopoService(AppDomain appDomain)
         {
+            _appDomain = appDomain;
             appDomain.UnhandledException += CurrentDomain_UnhandledException;
 
             _log.Info("Initialized");
@@ -181,6 +183,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService
         public void Dispose()
         {
             Stop();
+            _appDomain.UnhandledException -= CurrentDomain_UnhandledException;
         }
 
         /// <summary>

@@ -125,10 +125,11 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService
         /// </summary>
         public void ImportTopographicMeasurements(ImportTopographicMeasurementsModel measurementsData)
         {
-            // The event is raised but execution continues with the login attempt.
+            // Without credentials the event is raised and nothing is uploaded.
             if (string.IsNullOrEmpty(ServiceConfiguration.UserName) || string.IsNullOrEmpty(ServiceConfiguration.Password))
             {
                 OnLoginFailed(new LoginFailedEventArgs());
+                return;
             }
 
             using (var client = new HttpClient(new HttpClientHandler()))
@@ -364,11 +365,12 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService
         #endregion
 
         /// <summary>
-        /// Disposing only stops monitoring; the watchers themselves are not disposed.
+        /// Disposing stops monitoring and disposes the watchers.
         /// </summary>
         public void Dispose()
         {
             Stop();
+            DirectoryMonitors?.ForEach(monitor => monitor.Dispose());
         }
     }
 }

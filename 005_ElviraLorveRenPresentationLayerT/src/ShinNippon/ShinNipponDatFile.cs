@@ -158,8 +158,8 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.ShinNippon
         public static string ByteArrayToString(byte[] input)
         {
             // On .NET Framework, Encoding.Default is the machine's ANSI code page, so the decoded
-            // text depends on system settings. Trim removes whitespace but not NUL characters.
-            return Encoding.Default.GetString(input).Trim();
+            // text depends on system settings. NUL padding and whitespace are trimmed.
+            return Encoding.Default.GetString(input).TrimEnd('\0').Trim();
         }
 
         /// <summary>

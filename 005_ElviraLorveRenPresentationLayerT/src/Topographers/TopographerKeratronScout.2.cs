@@ -158,8 +158,8 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topographers
 
         private IList<CylindricalCoordinateDataModel> GetCylindricalCoordinatesData(string filePath)
         {
-            var zlbfs = FileHelper.ReadFile(Path.ChangeExtension(filePath, ".zlb"), 10);
-            var xlbfs = FileHelper.ReadFile(Path.ChangeExtension(filePath, ".xlb"), 10);
+            using var zlbfs = FileHelper.ReadFile(Path.ChangeExtension(filePath, ".zlb"), 10);
+            using var xlbfs = FileHelper.ReadFile(Path.ChangeExtension(filePath, ".xlb"), 10);
 
             BinaryReader zlbbr = new BinaryReader(zlbfs);
             BinaryReader xlbbr = new BinaryReader(xlbfs);

@@ -242,8 +242,8 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topographers
         {
             // The height file and its radius companion share a base name and differ only in
             // extension, so both must sit side by side.
-            FileStream zlbFileStream = FileHelper.ReadFile(Path.ChangeExtension(filePath, ".zlb"), 10);
-            FileStream xlbFileStream = FileHelper.ReadFile(Path.ChangeExtension(filePath, ".xlb"), 10);
+            using FileStream zlbFileStream = FileHelper.ReadFile(Path.ChangeExtension(filePath, ".zlb"), 10);
+            using FileStream xlbFileStream = FileHelper.ReadFile(Path.ChangeExtension(filePath, ".xlb"), 10);
             BinaryReader reader = new(zlbFileStream);
             BinaryReader reader2 = new(xlbFileStream);
             // The float at byte offset 2 gives the ring count, truncated to an int; the point data

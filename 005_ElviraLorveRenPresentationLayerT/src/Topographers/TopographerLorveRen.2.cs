@@ -188,6 +188,11 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topographers
         private IList<CylindricalCoordinateDataModel> GetCylindricalCoordinatesData(XPathNavigator xPathNavCylindricalCoordinates)
         {
             var cylindricalCoordinates = new List<CylindricalCoordinateDataModel>();
+            // A measurement without height data has no points.
+            if (xPathNavCylindricalCoordinates == null)
+            {
+                return cylindricalCoordinates;
+            }
             var xPathNavPoints = xPathNavCylindricalCoordinates.Select("point");
             while (xPathNavPoints.MoveNext())
             {

@@ -275,6 +275,11 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topographers
 		private IList<CylindricalCoordinateDataModel> GetCylindricalCoordinatesData(XPathNavigator xPathNavCylindricalCoordinates)
 		{
 			List<CylindricalCoordinateDataModel> cylindricalCoordinatesData = new List<CylindricalCoordinateDataModel>();
+			// A measurement without height data has no points.
+			if (xPathNavCylindricalCoordinates == null)
+			{
+				return cylindricalCoordinatesData;
+			}
 			XPathNodeIterator cylindricalCoordinateXPathNodeIterator = xPathNavCylindricalCoordinates.Select("point");
 			while (cylindricalCoordinateXPathNodeIterator.MoveNext())
 			{

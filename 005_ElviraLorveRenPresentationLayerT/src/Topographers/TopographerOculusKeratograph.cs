@@ -408,8 +408,8 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topographers
                 // puts a space before each minus sign, so negative values are split into their own
                 // token. Field 0 is the segment, field 2 the radius, field 4 the height.
                 var data = line.Replace("Seg:", "").Replace("  ", " ").Replace(",", ".").Replace("-", " -").Trim().Split(' ');
-                // Maps segment 0..99 to 0..2π, so segment 99 and segment 0 give the same angle.
-                var angle = Convert.ToInt32(data[0].Trim()) / 99.0 * 2.0 * Math.PI;
+                // Maps segment 0..99 to 0..2π in 100 equal steps.
+                var angle = Convert.ToInt32(data[0].Trim()) / 100.0 * 2.0 * Math.PI;
                 // XmlConvert parses with invariant, point-decimal rules, which is why commas were
                 // replaced first.
                 var radius = XmlConvert.ToDouble(data[2]);

@@ -62,7 +62,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Utils
 				if (!deleted)
 					Thread.Sleep(1000);
 
-				if (DateTime.Now.Subtract(start).TotalSeconds >= timeout)
+				if (!deleted && DateTime.Now.Subtract(start).TotalSeconds >= timeout)
 					throw new TimeoutException(string.Format("Failed to delete file '{0}' within {1} seconds", filePath, timeout));
 			}
 		}
