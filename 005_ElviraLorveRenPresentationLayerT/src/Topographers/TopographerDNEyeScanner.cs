@@ -199,11 +199,8 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topographers
             System.Security.Cryptography.X509Certificates.X509Certificate certificate,
             System.Security.Cryptography.X509Certificates.X509Chain chain, SslPolicyErrors sslPolicyErrors)
         {
-            if (sslPolicyErrors == SslPolicyErrors.None)
-                return true;
-
             // The scanner's own certificate counts only once this machine trusts it for its host.
-            return false;
+            return sslPolicyErrors == SslPolicyErrors.None;
         }
 
 

@@ -83,9 +83,9 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topographers
             // read.
             measurementData.ClientData.Reference = Path.GetFileNameWithoutExtension(filePathOnly);
 
-            // A file name (without extension) ending in "R", ignoring case, files the measurement
-            // as right, as for the Tms4. Everything else is left.
-            if ((!string.IsNullOrEmpty(filePathOnly) ? Path.GetFileNameWithoutExtension(filePathOnly).ToUpper().EndsWith("R") : Path.GetFileNameWithoutExtension(filePath).ToUpper().EndsWith("R")))
+            // The Tms4's rule: a file name ending in "R", ignoring case, files the measurement as
+            // right. Everything else is left.
+            if (TopographerTomeyTms4.IsRightSided(filePath))
             {
                 importTopographicMeasurementsModel.RightMeasurements.Add(measurementData);
             }

@@ -118,7 +118,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topographers
             return null;
         }
 
-        private static bool IsRightSided(string filePath)
+        internal static bool IsRightSided(string filePath)
         {
             // The side is taken from the last letter of the file name, in any case. Any name not
             // ending in R is treated as left.

@@ -217,13 +217,8 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topographers
 		(object sender, System.Security.Cryptography.X509Certificates.X509Certificate certificate,
 			System.Security.Cryptography.X509Certificates.X509Chain chain, System.Net.Security.SslPolicyErrors sslPolicyErrors)
 		{
-			if (sslPolicyErrors == System.Net.Security.SslPolicyErrors.None)
-			{
-				return true;
-			}
-
 			// A certificate of the iProfiler's own counts only once this machine trusts it for its host
-			return false;
+			return sslPolicyErrors == System.Net.Security.SslPolicyErrors.None;
 		}
 
 		private PatientDataClient GetPatientDataClient()
