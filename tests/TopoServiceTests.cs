@@ -139,6 +139,18 @@ namespace Tests
             return LastUpload(model);
         }
 
+        // As the host's file menu item hands TopoService a chosen file; returns the stored upload.
+        // The device watches an empty folder of its own: some readers clear theirs at start.
+        string ImportChosen(TopographerModel model, string path)
+        {
+            WriteSection("alice", "secret", Device(model, Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "chosen-" + Guid.NewGuid().ToString("N"))).FullName));
+            var service = new TopoService(AppDomain.CurrentDomain);
+            service.Initialize();
+            service.ImportMeasurement(model, path);
+            service.Dispose();
+            return LastUpload(model);
+        }
+
         // A reader may upload one export more than once; the last upload of this model counts.
         string LastUpload(TopographerModel model)
         {
@@ -340,7 +352,6 @@ namespace Tests
         [Fact]
         public void VisionixImportsBothEyesOfAChosenZip()
         {
-            WriteSection("alice", "secret", Device(TopographerModel.Visionix, Path.GetTempPath()));
             string zipPath = Path.Combine(Path.GetTempPath(), "visionix-" + Guid.NewGuid().ToString("N") + ".zip");
             using (var zip = new Ionic.Zip.ZipFile())
             {
@@ -348,12 +359,9 @@ namespace Tests
                 zip.AddEntry("exam/righttopo.txt", "Surname=Vix\nN_Rings=1\nN_Phy=1\nHeight_0 0.2\nRadii_0 2.5");
                 zip.Save(zipPath);
             }
-            var service = new TopoService(AppDomain.CurrentDomain);
-            service.Initialize();
-            service.ImportMeasurement(TopographerModel.Visionix, zipPath);
-            service.Dispose();
+            string upload = ImportChosen(TopographerModel.Visionix, zipPath);
             File.Delete(zipPath);
-            var import = JsonConvert.DeserializeObject<ImportTopographicMeasurementsModel>(LastUpload(TopographerModel.Visionix));
+            var import = JsonConvert.DeserializeObject<ImportTopographicMeasurementsModel>(upload);
             Assert.Equal("Ada", import.RightMeasurements.Single().ClientData.FirstName);
             Assert.Equal(1.5, import.LeftMeasurements.Single().CylindricalCoordinatesData.Single().Radius);
             Assert.Equal(2.5, import.RightMeasurements.Single().CylindricalCoordinatesData.Single().Radius);
@@ -422,11 +430,7 @@ namespace Tests
             // A chosen file keeps its name's case; its OD marker still means the right eye.
             string chosen = Path.Combine(Path.GetTempPath(), "exam OD " + Guid.NewGuid().ToString("N") + ".txt");
             File.WriteAllText(chosen, "PATIENT: Chosen\n" + blocks);
-            var service = new TopoService(AppDomain.CurrentDomain);
-            service.Initialize();
-            service.ImportMeasurement(TopographerModel.NidekMagellan, chosen);
-            service.Dispose();
-            upload = LastUpload(TopographerModel.NidekMagellan);
+            upload = ImportChosen(TopographerModel.NidekMagellan, chosen);
             Assert.Contains("\"LastName\":\"Chosen\"", upload);
             Assert.Contains("\"LeftMeasurements\":[],", upload);
         }
@@ -594,23 +598,23 @@ namespace Tests
             // Version 145 is read as the versions beside it are.
             foreach (byte version in new byte[] { 146, 145 })
             {
-            string upload = Import(TopographerModel.Topcon8100Krp32, prepare: folder =>
-            {
-                var map = new byte[120 * 128 * 2];
-                BitConverter.GetBytes((ushort)12000).CopyTo(map, 20);
-                File.WriteAllBytes(Path.Combine(folder, "kp000001.rht"), map);
-            }, write: folder =>
-            {
-                var krp = new byte[14500];
-                krp[10] = version;
-                krp[11] = 1;
-                krp[16] = 1;
-                System.Text.Encoding.ASCII.GetBytes(" -1.50 -0.50 90").CopyTo(krp, 14480);
-                File.WriteAllBytes(Path.Combine(folder, "kp000001.krp"), krp);
-            });
-            Assert.Contains("\"Reference\":\"kp000001\"", upload);
-            Assert.Contains("\"Sphere\":-1.5,\"Cylinder\":-0.5,\"Axis\":90", upload);
-            Assert.Contains("\"Radius\":0.5,\"Height\":0.5", upload);
+                string upload = Import(TopographerModel.Topcon8100Krp32, prepare: folder =>
+                {
+                    var map = new byte[120 * 128 * 2];
+                    BitConverter.GetBytes((ushort)12000).CopyTo(map, 20);
+                    File.WriteAllBytes(Path.Combine(folder, "kp000001.rht"), map);
+                }, write: folder =>
+                {
+                    var krp = new byte[14500];
+                    krp[10] = version;
+                    krp[11] = 1;
+                    krp[16] = 1;
+                    System.Text.Encoding.ASCII.GetBytes(" -1.50 -0.50 90").CopyTo(krp, 14480);
+                    File.WriteAllBytes(Path.Combine(folder, "kp000001.krp"), krp);
+                });
+                Assert.Contains("\"Reference\":\"kp000001\"", upload);
+                Assert.Contains("\"Sphere\":-1.5,\"Cylinder\":-0.5,\"Axis\":90", upload);
+                Assert.Contains("\"Radius\":0.5,\"Height\":0.5", upload);
             }
         }
 
