@@ -100,12 +100,13 @@ namespace Tests
             WriteSection(userName, "secret", Device(model, folder, autoImport));
 
             var service = new TopoService(AppDomain.CurrentDomain);
+            // The test's own handlers run first, so what they record is there when the wait ends.
+            subscribe?.Invoke(service);
             var done = new ManualResetEventSlim();
             bool imported = false;
             service.MeasurementImported += (s, e) => { imported = true; done.Set(); };
             service.MeasurementImportFailed += (s, e) => done.Set();
             service.LoginFailed += (s, e) => done.Set();
-            subscribe?.Invoke(service);
             service.Initialize();
             service.Start();
             try
