@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.IO;
 using System.Configuration;
+using System.Threading;
 
 namespace TorsaRia
 {
@@ -10,19 +11,19 @@ namespace TorsaRia
         static void Main(string[] args)
         {
             // Lese das Zielverzeichnis ein
-            string destDir = Program.ReadSetting("targetFolder");
+            string destDir = ReadSetting("targetFolder");
 
             // Prüfe, dass das Ziel gültig ist
             if (!string.IsNullOrEmpty(destDir) && Directory.Exists(destDir))
             {
                 // Lese die Dateien, die zuerst aufgespielt werden müssen
-                string copyFilesSetting = Program.ReadSetting("copyFiles");
+                string copyFilesSetting = ReadSetting("copyFiles");
                 if (!string.IsNullOrEmpty(copyFilesSetting))
                 {                    
                     // First entry is the source folder, the rest are file names relative to it,
                     // e.g. "C:\src;a.txt;b.txt" copies a.txt and b.txt; a single entry copies
                     // nothing.
-                    var copyfiles = copyFilesSetting.Trim().Split(new char[] { ';' });
+                    var copyfiles = copyFilesSetting.Trim().Split(';');
                     if (copyfiles.Length > 1)
                     {
                         for (int i=1;i<copyfiles.Length; i++)
@@ -43,9 +44,8 @@ namespace TorsaRia
                 // Lese alle Dateien, die als parameter übergeben wurden
                 if (args.Any())
                 {
-                    foreach (var sourceFile in args)
+                    foreach (var fullPath in args)
                     {
-                        var fullPath = sourceFile;
                         if (File.Exists(fullPath))
                         {
                             var fileName = Path.GetFileName(fullPath);
@@ -72,7 +72,7 @@ namespace TorsaRia
                     }
                 }
                 // Schreibe abschluss datei
-                string triggerFileName = Program.ReadSetting("triggerFile");
+                string triggerFileName = ReadSetting("triggerFile");
                 if (!string.IsNullOrEmpty(triggerFileName))
                 {
                     var endFile = Path.Combine(destDir, triggerFileName);
@@ -85,17 +85,17 @@ namespace TorsaRia
                         // geloeaht haben sollte
                         try
                         {
-                            System.IO.File.Delete(endFile);
+                            File.Delete(endFile);
                             // The wait happens only if the delete succeeded; a failed delete is
                             // ignored and Create then truncates the existing file.
-                            System.Threading.Thread.Sleep(2 * 1000); 
+                            Thread.Sleep(2 * 1000);
                         }
                         catch
                         {
 
                         }
                     }
-                    System.IO.File.Create(endFile).Close();
+                    File.Create(endFile).Close();
                 }
             }
         }
@@ -104,7 +104,7 @@ namespace TorsaRia
         {
             var appSettings = ConfigurationManager.AppSettings;
             // A missing key yields an empty string, which the callers treat as not configured.
-            if ((from z in appSettings.AllKeys where z == key select z).Any())
+            if (appSettings.AllKeys.Contains(key))
                 return appSettings[key];
             else
                 return string.Empty;
