@@ -23,10 +23,10 @@ namespace TelvaLio
         {
             get
             {
-                string rdsRepositoryPath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), "P4");
-                CreateDirectory_Safe(rdsRepositoryPath);
+                string userAppPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "P4");
+                CreateDirectory_Safe(userAppPath);
 
-                return rdsRepositoryPath;
+                return userAppPath;
             }
         }
 
@@ -38,14 +38,14 @@ namespace TelvaLio
         {
             get
             {
-                string rdsRepositoryPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "P4Data");
+                string commonAppPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "P4Data");
 
-                if (!Directory.Exists(rdsRepositoryPath))
+                if (!Directory.Exists(commonAppPath))
                 {
                     try
                     {
-                        CreateDirectory_Safe(rdsRepositoryPath);
-                        DirectoryInfo dInfo = new DirectoryInfo(rdsRepositoryPath);
+                        CreateDirectory_Safe(commonAppPath);
+                        DirectoryInfo dInfo = new DirectoryInfo(commonAppPath);
                         DirectorySecurity dSecurity = dInfo.GetAccessControl();
                         dSecurity.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(WellKnownSidType.WorldSid, null), FileSystemRights.FullControl, InheritanceFlags.ObjectInherit | InheritanceFlags.ContainerInherit, PropagationFlags.None, AccessControlType.Allow));
                         dInfo.SetAccessControl(dSecurity);
@@ -56,7 +56,7 @@ namespace TelvaLio
                     }
                 }
 
-                return rdsRepositoryPath;
+                return commonAppPath;
             }
         }
 
@@ -108,10 +108,10 @@ namespace TelvaLio
         {
             get
             {
-                string onlinelogsRepositoryPath = Path.Combine(CommonAppPath, "Diagnostic");
-                CreateDirectory_Safe(onlinelogsRepositoryPath);
+                string diagnosticPath = Path.Combine(CommonAppPath, "Diagnostic");
+                CreateDirectory_Safe(diagnosticPath);
 
-                return onlinelogsRepositoryPath;
+                return diagnosticPath;
             }
         }
 
@@ -122,7 +122,7 @@ namespace TelvaLio
         {
             get
             {
-                return Path.Combine(FSmng.UserAppPath, "LOGO");
+                return Path.Combine(UserAppPath, "LOGO");
             }
         }
 
@@ -133,7 +133,7 @@ namespace TelvaLio
         {
             get
             {
-                return Path.Combine(FSmng.UserAppPath, "JALVIZO_DRE_LOGO");
+                return Path.Combine(UserAppPath, "JALVIZO_DRE_LOGO");
             }
         }
 
@@ -142,7 +142,7 @@ namespace TelvaLio
         /// </summary>
         public static string XMLConfigFileName
         {
-            get { return Path.Combine(FSmng.UserAppPath, "config.xml"); }
+            get { return Path.Combine(UserAppPath, "config.xml"); }
         }
 
         /// <summary>
@@ -152,7 +152,7 @@ namespace TelvaLio
         {
             get
             {
-                return Path.Combine(FSmng.UserAppPath, "Common.settings");
+                return Path.Combine(UserAppPath, "Common.settings");
             }
         }
 
@@ -185,7 +185,7 @@ namespace TelvaLio
         /// <returns></returns>
         public static string GetExportIndicesFilterPathByExamID(string examID)
         {
-            string eifPath = Path.Combine(FSmng.UserAppPath, "ExportIndicesFilters", examID);
+            string eifPath = Path.Combine(UserAppPath, "ExportIndicesFilters", examID);
             CreateDirectory_Safe(Path.GetDirectoryName(eifPath));
             return eifPath;
         }
@@ -221,8 +221,7 @@ namespace TelvaLio
 
             if (!created)
             {
-                string errMsg = string.Format("Unable to create folder: {0}", dir);
-                throw new Exception(errMsg);
+                throw new Exception(string.Format("Unable to create folder: {0}", dir));
             }
             return;
         }
@@ -252,8 +251,7 @@ namespace TelvaLio
 
             if (!moved)
             {
-                string errMsg = string.Format("Unable to move folder from src: {0} to {1}", src, dest);
-                throw new Exception(errMsg);
+                throw new Exception(string.Format("Unable to move folder from src: {0} to {1}", src, dest));
             }
         }
 
@@ -292,8 +290,7 @@ namespace TelvaLio
 
             if (!deleted)
             {
-                string errMsg = string.Format("Unable to delete folder: {0}", dir);
-                throw new Exception(errMsg);
+                throw new Exception(string.Format("Unable to delete folder: {0}", dir));
             }
             return deleted;
         }
@@ -351,15 +348,13 @@ namespace TelvaLio
                 return null;
             }
 
-            string errMsg;
             try
             {
                 return new FileStream(file, FileMode.Create);
             }
             catch
             {
-                errMsg = "Unable to create FileStream with GetFileStream_Safe() function.";
-                throw new Exception(errMsg);
+                throw new Exception("Unable to create FileStream with GetFileStream_Safe() function.");
             }
         }
         #endregion

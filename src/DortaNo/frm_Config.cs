@@ -42,17 +42,17 @@ namespace DortaNo
         }
         private void btn_SelectSavePath_Click(object sender, EventArgs e)
         {
-            FolderBrowserDialog Dlg = new FolderBrowserDialog();
+            FolderBrowserDialog dialog = new FolderBrowserDialog();
             // The path boxes are read-only, so the pickers are the only way to change them.
             // Cancelling keeps the previous path.
-            if (Dlg.ShowDialog() == DialogResult.OK)
-                txt_SavePath.Text = Dlg.SelectedPath;
+            if (dialog.ShowDialog() == DialogResult.OK)
+                txt_SavePath.Text = dialog.SelectedPath;
         }
         private void btn_SelectExtAppPath_Click(object sender, EventArgs e)
         {
-            OpenFileDialog Dlg = new OpenFileDialog();
-            if (Dlg.ShowDialog() == DialogResult.OK)
-                txt_ExtAppRunPath.Text = Dlg.FileName;
+            OpenFileDialog dialog = new OpenFileDialog();
+            if (dialog.ShowDialog() == DialogResult.OK)
+                txt_ExtAppRunPath.Text = dialog.FileName;
         }
     }
 }

@@ -109,7 +109,7 @@ namespace DortaNo
             // 
             this.ctrl_EnableExtApp.DarkTheme = false;
             this.ctrl_EnableExtApp.DisableSelection = false;
-            this.ctrl_EnableExtApp.HigthligthTrue = true;
+            this.ctrl_EnableExtApp.HighlightTrue = true;
             this.ctrl_EnableExtApp.Location = new System.Drawing.Point(29, 35);
             this.ctrl_EnableExtApp.MaximumSize = new System.Drawing.Size(48, 28);
             this.ctrl_EnableExtApp.MinimumSize = new System.Drawing.Size(48, 28);
@@ -168,7 +168,7 @@ namespace DortaNo
             // 
             this.ctrl_Anonymize.DarkTheme = false;
             this.ctrl_Anonymize.DisableSelection = false;
-            this.ctrl_Anonymize.HigthligthTrue = true;
+            this.ctrl_Anonymize.HighlightTrue = true;
             this.ctrl_Anonymize.Location = new System.Drawing.Point(201, 117);
             this.ctrl_Anonymize.MaximumSize = new System.Drawing.Size(48, 28);
             this.ctrl_Anonymize.MinimumSize = new System.Drawing.Size(48, 28);
@@ -225,7 +225,7 @@ namespace DortaNo
             // 
             this.ctrl_FilenameMode.DarkTheme = false;
             this.ctrl_FilenameMode.DisableSelection = false;
-            this.ctrl_FilenameMode.HigthligthTrue = true;
+            this.ctrl_FilenameMode.HighlightTrue = true;
             this.ctrl_FilenameMode.Location = new System.Drawing.Point(201, 75);
             this.ctrl_FilenameMode.MaximumSize = new System.Drawing.Size(48, 28);
             this.ctrl_FilenameMode.MinimumSize = new System.Drawing.Size(48, 28);

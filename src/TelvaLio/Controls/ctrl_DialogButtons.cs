@@ -326,7 +326,7 @@ namespace TelvaLio.Controls
             btn_Cancel.TabIndex = 7;
             btn_Cancel.Text = "#Cancel";
             btn_Cancel.UseVisualStyleBackColor = true;
-            btn_Cancel.VisibleChanged += new EventHandler(btn_Cancel_VisibleChanged);
+            btn_Cancel.VisibleChanged += new EventHandler(button_VisibleChanged);
             // 
             // pnl_No
             // 
@@ -336,7 +336,7 @@ namespace TelvaLio.Controls
             pnl_No.Name = "pnl_No";
             pnl_No.Size = new Size(8, 30);
             pnl_No.TabIndex = 14;
-            pnl_No.VisibleChanged += new EventHandler(btn_Cancel_VisibleChanged);
+            pnl_No.VisibleChanged += new EventHandler(button_VisibleChanged);
             // 
             // btn_No
             // 
@@ -350,7 +350,7 @@ namespace TelvaLio.Controls
             btn_No.TabIndex = 6;
             btn_No.Text = "#No";
             btn_No.UseVisualStyleBackColor = true;
-            btn_No.VisibleChanged += new EventHandler(btn_Cancel_VisibleChanged);
+            btn_No.VisibleChanged += new EventHandler(button_VisibleChanged);
             // 
             // pnl_Yes
             // 
@@ -360,7 +360,7 @@ namespace TelvaLio.Controls
             pnl_Yes.Name = "pnl_Yes";
             pnl_Yes.Size = new Size(8, 30);
             pnl_Yes.TabIndex = 13;
-            pnl_Yes.VisibleChanged += new EventHandler(btn_Cancel_VisibleChanged);
+            pnl_Yes.VisibleChanged += new EventHandler(button_VisibleChanged);
             // 
             // btn_Yes
             // 
@@ -374,7 +374,7 @@ namespace TelvaLio.Controls
             btn_Yes.TabIndex = 5;
             btn_Yes.Text = "#Yes";
             btn_Yes.UseVisualStyleBackColor = true;
-            btn_Yes.VisibleChanged += new EventHandler(btn_Cancel_VisibleChanged);
+            btn_Yes.VisibleChanged += new EventHandler(button_VisibleChanged);
             // 
             // btn_Ignore
             // 
@@ -388,7 +388,7 @@ namespace TelvaLio.Controls
             btn_Ignore.TabIndex = 4;
             btn_Ignore.Text = "#Ignore";
             btn_Ignore.UseVisualStyleBackColor = true;
-            btn_Ignore.VisibleChanged += new EventHandler(btn_Cancel_VisibleChanged);
+            btn_Ignore.VisibleChanged += new EventHandler(button_VisibleChanged);
             // 
             // pnl_Retry
             // 
@@ -398,7 +398,7 @@ namespace TelvaLio.Controls
             pnl_Retry.Name = "pnl_Retry";
             pnl_Retry.Size = new Size(8, 30);
             pnl_Retry.TabIndex = 11;
-            pnl_Retry.VisibleChanged += new EventHandler(btn_Cancel_VisibleChanged);
+            pnl_Retry.VisibleChanged += new EventHandler(button_VisibleChanged);
             // 
             // btn_Retry
             // 
@@ -412,7 +412,7 @@ namespace TelvaLio.Controls
             btn_Retry.TabIndex = 3;
             btn_Retry.Text = "#Retry";
             btn_Retry.UseVisualStyleBackColor = true;
-            btn_Retry.VisibleChanged += new EventHandler(btn_Cancel_VisibleChanged);
+            btn_Retry.VisibleChanged += new EventHandler(button_VisibleChanged);
             // 
             // pnl_Abort
             // 
@@ -422,7 +422,7 @@ namespace TelvaLio.Controls
             pnl_Abort.Name = "pnl_Abort";
             pnl_Abort.Size = new Size(8, 30);
             pnl_Abort.TabIndex = 10;
-            pnl_Abort.VisibleChanged += new EventHandler(btn_Cancel_VisibleChanged);
+            pnl_Abort.VisibleChanged += new EventHandler(button_VisibleChanged);
             // 
             // btn_Abort
             // 
@@ -436,7 +436,7 @@ namespace TelvaLio.Controls
             btn_Abort.TabIndex = 2;
             btn_Abort.Text = "#Abort";
             btn_Abort.UseVisualStyleBackColor = true;
-            btn_Abort.VisibleChanged += new EventHandler(btn_Cancel_VisibleChanged);
+            btn_Abort.VisibleChanged += new EventHandler(button_VisibleChanged);
             // 
             // pnl_Ok
             // 
@@ -446,7 +446,7 @@ namespace TelvaLio.Controls
             pnl_Ok.Name = "pnl_Ok";
             pnl_Ok.Size = new Size(8, 30);
             pnl_Ok.TabIndex = 9;
-            pnl_Ok.VisibleChanged += new EventHandler(btn_Cancel_VisibleChanged);
+            pnl_Ok.VisibleChanged += new EventHandler(button_VisibleChanged);
             // 
             // btn_Ok
             // 
@@ -460,7 +460,7 @@ namespace TelvaLio.Controls
             btn_Ok.TabIndex = 1;
             btn_Ok.Text = "#Ok";
             btn_Ok.UseVisualStyleBackColor = true;
-            btn_Ok.VisibleChanged += new EventHandler(btn_Cancel_VisibleChanged);
+            btn_Ok.VisibleChanged += new EventHandler(button_VisibleChanged);
             // 
             // pnl_Top
             // 
@@ -516,7 +516,7 @@ namespace TelvaLio.Controls
         /// left, so Ok sits leftmost and Cancel rightmost. Every button and separator hooks this
         /// handler, so the order is restored whenever a visibility change could disturb it.
         /// </summary>
-        private void btn_Cancel_VisibleChanged(object sender, EventArgs e)
+        private void button_VisibleChanged(object sender, EventArgs e)
         {
             pnl_ButtonsContainer.Controls.SetChildIndex(btn_Ok, 11);
             pnl_ButtonsContainer.Controls.SetChildIndex(pnl_Ok, 10);

@@ -15,7 +15,7 @@ namespace TelvaLio.Controls
     public class ctrl_ToogleSwitch : CheckBox
     {
         bool m_bDarkTheme;
-        bool m_HigthligthTrue = true;
+        bool m_HighlightTrue = true;
         bool m_DisableSelection;
 
         public bool DarkTheme
@@ -24,10 +24,10 @@ namespace TelvaLio.Controls
             set { m_bDarkTheme = value; }
         }
 
-        public bool HigthligthTrue
+        public bool HighlightTrue
         {
-            get { return m_HigthligthTrue; }
-            set { m_HigthligthTrue = value; }
+            get { return m_HighlightTrue; }
+            set { m_HighlightTrue = value; }
         }
         
         /// <summary>
@@ -116,9 +116,7 @@ namespace TelvaLio.Controls
                 using (var borderPen = new Pen(Color.Transparent))
                 using (var uncheckedBackBrush = new SolidBrush(Color.Transparent))
                 using (var checkedBackBrush = new SolidBrush(Color.Transparent))
-                using (var thumbBrush = m_bDarkTheme
-                    ? new SolidBrush(Color.FromArgb(gray, gray, gray))
-                    : new SolidBrush(Color.FromArgb(gray, gray, gray)))
+                using (var thumbBrush = new SolidBrush(Color.FromArgb(gray, gray, gray)))
                     using (var thumbBorderBrush = m_bDarkTheme
                         ? new SolidBrush(Color.FromArgb(255, Color.Black))
                         : new SolidBrush(Color.FromArgb(255, Color.White)))
@@ -177,7 +175,7 @@ namespace TelvaLio.Controls
                         }
                         // With highlighting off, the checked track reuses the unchecked colors and
                         // the knob uses one brush. On and off then differ only by knob position.
-                        if (!m_HigthligthTrue)
+                        if (!m_HighlightTrue)
                         {
                             borderPen.Color = pen.Color;
                             checkedBackBrush.Color = uncheckedBackBrush.Color;
