@@ -16,7 +16,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Host
             InitializeComponent();
         }
 
-        private void ButtonBase_OnClick(object sender, RoutedEventArgs e)
+        private void BtnImport_OnClick(object sender, RoutedEventArgs e)
         {
             Close();
         }

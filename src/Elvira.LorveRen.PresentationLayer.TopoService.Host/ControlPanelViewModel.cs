@@ -119,7 +119,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Host
             window?.Close();
         }
 
-        public ICommand AddTopographers => _addTopographers ??= new CommandHandler(UpdateTopographers_OnClick, true);
+        public ICommand AddTopographers => _addTopographers ??= new CommandHandler(AddCheckedTopographers, true);
 
         /// <summary>
         /// Each click appends a new TopographerViewModel for every checked catalog entry. IsChecked
@@ -127,7 +127,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Host
         /// box ticked give two entries. Name, HostName, ImportDirectory, AutoImport and
         /// IncludeSubDirectories start as null or false for the user to fill in.
         /// </summary>
-        private void UpdateTopographers_OnClick()
+        private void AddCheckedTopographers()
         {
             // Add any checked topographers to the selected topographers list that is shown to the user
             foreach (var topographer in Topographers.Where(t => t.IsChecked))

@@ -10,10 +10,10 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Host
 {
     public class CommandHandler : ICommand
     {
-        private readonly System.Action _action;
+        private readonly Action _action;
         private readonly bool _canExecute;
 
-        public CommandHandler(System.Action action, bool canExecute)
+        public CommandHandler(Action action, bool canExecute)
         {
             _action = action;
             _canExecute = canExecute;

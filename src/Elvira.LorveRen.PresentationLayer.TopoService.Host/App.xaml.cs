@@ -133,13 +133,13 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Host
                 switch (topographer.Model)
                 {
                     case TopographerModel.Iprofiler:
-                        _notifyIcon.ContextMenuStrip.Items.Add(Elvira.LorveRen.PresentationLayer.TopoService.Host.Resources.SelectMeasurementFromIProfilerMenuItem + " (" + topographer.Name + ")", null, ProfilerMenuItemClicked);
+                        _notifyIcon.ContextMenuStrip.Items.Add(Elvira.LorveRen.PresentationLayer.TopoService.Host.Resources.SelectMeasurementFromIProfilerMenuItem + " (" + topographer.Name + ")", null, IprofilerMenuItemClicked);
                         break;
                     case TopographerModel.DnEyeScanner:
                         _notifyIcon.ContextMenuStrip.Items.Add(Elvira.LorveRen.PresentationLayer.TopoService.Host.Resources.SelectMeasurementFromDNEyeScannerMenuItem + " (" + topographer.Name + ")", null, DnEyeScannerMenuItemClicked);
                         break;
                     case TopographerModel.Topcon8100Krp32:
-                        _notifyIcon.ContextMenuStrip.Items.Add(Elvira.LorveRen.PresentationLayer.TopoService.Host.Resources.ChooseMeasurementFileMenuItem + " (" + topographer.Name + ")", null, TopCon8100Krp32MenuItemClicked);
+                        _notifyIcon.ContextMenuStrip.Items.Add(Elvira.LorveRen.PresentationLayer.TopoService.Host.Resources.ChooseMeasurementFileMenuItem + " (" + topographer.Name + ")", null, Topcon8100Krp32MenuItemClicked);
                         break;
                     case TopographerModel.Nidek:
                         _notifyIcon.ContextMenuStrip.Items.Add(Elvira.LorveRen.PresentationLayer.TopoService.Host.Resources.ChooseMeasurementFileMenuItem + " (" + topographer.Name + ")", null, NidekMenuItemClicked);
@@ -251,7 +251,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Host
         /// <summary>
         /// File-based import; a cancelled dialog imports nothing.
         /// </summary>
-        private void TopCon8100Krp32MenuItemClicked(object sender, EventArgs e)
+        private void Topcon8100Krp32MenuItemClicked(object sender, EventArgs e)
         {
             using (System.Windows.Forms.OpenFileDialog dialog = new System.Windows.Forms.OpenFileDialog())
             {
@@ -268,7 +268,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Host
         /// Same flow as ZeissMenuItemClicked for the Iprofiler model, plus a debug log of how many
         /// measurements came back.
         /// </summary>
-        private void ProfilerMenuItemClicked(object sender, EventArgs args)
+        private void IprofilerMenuItemClicked(object sender, EventArgs args)
         {
             string hostname = string.Empty;
             if (ShowInputDialog(ref hostname) != System.Windows.Forms.DialogResult.OK)
