@@ -132,15 +132,15 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topographers
         protected ImportTopographicMeasurementsModel GetMeasurementsData(string[] strings, ImportTopographicMeasurementClientModel clientData, string fileName)
         {
             var result = new ImportTopographicMeasurementsModel();
-            var start1 = -1;
-            var start2 = -1;
+            var radiusStart = -1;
+            var heightStart = -1;
             int counter;
-            // start1 is the first row with exactly 61 tokens. If none is found, it stays -1 and
+            // radiusStart is the first row with exactly 61 tokens. If none is found, it stays -1 and
             // the later indexing fails.
             for (counter = 0; counter < strings.Length; counter++)
             {
                 if (strings[counter].Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Length != 61) continue;
-                start1 = counter;
+                radiusStart = counter;
                 break;
             } 
 
@@ -151,7 +151,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topographers
             for (; counter < strings.Length; counter++)
             {
                 if (strings[counter].Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Length != 61) continue;
-                start2 = counter;
+                heightStart = counter;
                 break;
             }
 
@@ -160,7 +160,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topographers
             var isRight = fileName.Contains(" od ") || fileName.Contains(" hø ") || fileName.Contains(" right ");
             var performed = DateTime.Now;
 
-            var cylindricalCoordinatesData = GetCylindricalCoordinatesData(strings, start1, start2);
+            var cylindricalCoordinatesData = GetCylindricalCoordinatesData(strings, radiusStart, heightStart);
 
             var model = new ImportTopographicMeasurementModel
             {
@@ -183,7 +183,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topographers
             return result;
         }
 
-        private IList<CylindricalCoordinateDataModel> GetCylindricalCoordinatesData(IList<string> strings, int start1, int start2)
+        private IList<CylindricalCoordinateDataModel> GetCylindricalCoordinatesData(IList<string> strings, int radiusStart, int heightStart)
         {
             var result = new List<CylindricalCoordinateDataModel>();
 
@@ -193,8 +193,8 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topographers
             {
                 // Decimal commas become points so the invariant-culture parse accepts either form.
                 // A height row shorter than its radius row throws.
-                var r = strings[start1 + i].Replace(',','.').Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-                var h = strings[start2 + i].Replace(',', '.').Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                var r = strings[radiusStart + i].Replace(',','.').Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                var h = strings[heightStart + i].Replace(',', '.').Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 
                 for (var j = 0; j < r.Length; j++)
                 {

@@ -6,8 +6,6 @@ using System.Runtime.InteropServices.ComTypes;
 using System.Xml;
 using System.Xml.XPath;
 using log4net;
-using Elvira.LorveRen.Gateways.Service;
-using Elvira.LorveRen.PresentationLayer.Shared.Configuration;
 using Elvira.LorveRen.PresentationLayer.TopoService.Configuration;
 using Elvira.LorveRen.PresentationLayer.TopoService.Utils;
 using Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts;

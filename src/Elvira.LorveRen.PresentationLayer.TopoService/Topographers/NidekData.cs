@@ -1,8 +1,4 @@
 using System.Collections.Generic;
-using System.Runtime.InteropServices.ComTypes;
-using Elvira.LorveRen.Gateways.Service;
-using Elvira.LorveRen.PresentationLayer.Shared.Configuration;
-using Elvira.LorveRen.PresentationLayer.TopoService.Configuration;
 using Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts;
 
 namespace Elvira.LorveRen.PresentationLayer.TopoService.Topographers;

@@ -354,12 +354,12 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topcon
         public static bool IsRightEye(string dataFolder, string fileName)
         {
             int number = Convert.ToInt32((Path.GetFileNameWithoutExtension(fileName) ?? string.Empty).Replace("kp", ""));
-            var other1 = Path.Combine(dataFolder, string.Format("kp{0:D6}.kp", number+1));
-            var other2 = Path.Combine(dataFolder, string.Format("kp{0:D6}.kp", number-1));
+            var nextFile = Path.Combine(dataFolder, string.Format("kp{0:D6}.kp", number+1));
+            var previousFile = Path.Combine(dataFolder, string.Format("kp{0:D6}.kp", number-1));
 
-            if (File.Exists(other1) && IsSameFile(fileName, other1))
+            if (File.Exists(nextFile) && IsSameFile(fileName, nextFile))
                 return false;
-            if (File.Exists(other2) && IsSameFile(fileName, other2))
+            if (File.Exists(previousFile) && IsSameFile(fileName, previousFile))
                 return true;
 
             throw new InvalidDataException("KRP32: Failed to determine left/right");

@@ -271,7 +271,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topographers
 
 				CylindricalCoordinateDataModel cylindricalCoordinate = new CylindricalCoordinateDataModel
 				{
-					Angle = phy / 180.0 * 3.141592653589793,
+					Angle = phy / 180.0 * Math.PI,
 					Height = height,
 					Radius = radius
 				};

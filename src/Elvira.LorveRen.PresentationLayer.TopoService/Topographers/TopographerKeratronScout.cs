@@ -139,9 +139,9 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topographers
             // The recursive listing removes the whole export: trigger, .pat, .ZLB, .xlb and any
             // subfolder contents. This runs only when nothing above has thrown.
             var filePaths = Directory.GetFiles(filePathDirectory, "*.*", SearchOption.AllDirectories);
-            foreach (string filePath1 in filePaths)
+            foreach (string exportFile in filePaths)
             {
-                DeleteFile(filePath1);
+                DeleteFile(exportFile);
             }
 
             return result;
@@ -244,31 +244,31 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topographers
             // extension, so both must sit side by side.
             using FileStream zlbFileStream = FileHelper.ReadFile(Path.ChangeExtension(filePath, ".zlb"), 10);
             using FileStream xlbFileStream = FileHelper.ReadFile(Path.ChangeExtension(filePath, ".xlb"), 10);
-            BinaryReader reader = new(zlbFileStream);
-            BinaryReader reader2 = new(xlbFileStream);
+            BinaryReader heightReader = new(zlbFileStream);
+            BinaryReader radiusReader = new(xlbFileStream);
             // The float at byte offset 2 gives the ring count, truncated to an int; the point data
             // in both files starts at offset 6.
-            reader.BaseStream.Seek(2L, SeekOrigin.Begin);
-            int num = (int)reader.ReadSingle();
-            reader.BaseStream.Seek(6L, SeekOrigin.Begin);
-            reader2.BaseStream.Seek(6L, SeekOrigin.Begin);
+            heightReader.BaseStream.Seek(2L, SeekOrigin.Begin);
+            int ringCount = (int)heightReader.ReadSingle();
+            heightReader.BaseStream.Seek(6L, SeekOrigin.Begin);
+            radiusReader.BaseStream.Seek(6L, SeekOrigin.Begin);
             var result = new List<CylindricalCoordinateDataModel>();
             // Starting value for the running maximum of kept heights; it survives only when no
             // point passes the filter, and then the list is empty.
             var max = -999.0;
 
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < ringCount; i++)
             {
                 // Each ring has 256 samples read in lockstep: the height file gives h and the
-                // radius file gives r for the same point. Each file needs num × 256 floats after
+                // radius file gives r for the same point. Each file needs ringCount × 256 floats after
                 // offset 6, or ReadSingle throws at end of stream.
                 for (int j = 0; j < 256; j++)
                 {
-                    float h = reader.ReadSingle();
-                    float r = reader2.ReadSingle();
+                    float h = heightReader.ReadSingle();
+                    float r = radiusReader.ReadSingle();
                     // The sample index maps evenly onto a full turn in radians, e.g. j = 64 gives
                     // 64/256 × 2π = π/2.
-                    var alpha = (double)j / 256f * 3.1415926535897931 * 2.0;
+                    var alpha = (double)j / 256f * Math.PI * 2.0;
                     // Points with a NaN or a radius of 5.5 or more are dropped. Skipped samples
                     // still advance both readers, so later points stay paired.
                     if (!double.IsNaN(h) && !double.IsNaN(r) && !double.IsNaN(alpha) && r < 5.5)
@@ -293,8 +293,6 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topographers
             foreach (CylindricalCoordinateDataModel cylindricalCoordinateData in result)
                 cylindricalCoordinateData.Height = max - cylindricalCoordinateData.Height;
 
-            zlbFileStream.Close();
-            xlbFileStream.Close();
             return result;
         }
         #endregion

@@ -6,7 +6,6 @@ using Ionic.Zip;
 using log4net;
 using Newtonsoft.Json;
 using Elvira.LorveRen.PresentationLayer.TopoService.Configuration;
-using Elvira.LorveRen.PresentationLayer.TopoService.Properties;
 using Elvira.LorveRen.PresentationLayer.TopoService.Utils;
 using Elvira.LorveRen.ServiceLayer.Service.Interface.DataContracts;
 

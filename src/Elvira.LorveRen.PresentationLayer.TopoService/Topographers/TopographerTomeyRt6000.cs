@@ -127,14 +127,10 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topographers
 
         private IList<CylindricalCoordinateDataModel> GetCylindricalCoordinatesData(string filePath)
         {
-            double[][] heights;
-            double maxValue;
-            heights = LoadMap(filePath, out maxValue);
+            double[][] heights = LoadMap(filePath, out _);
 
-            double[][] distances;
-            double maxValue2;
             // The .RAD file must exist next to the .hit file, or the read fails.
-            distances = LoadMap(Path.ChangeExtension(filePath, ".RAD"), out maxValue2);
+            double[][] distances = LoadMap(Path.ChangeExtension(filePath, ".RAD"), out _);
 
             var cylindricalCoordinatesData = new List<CylindricalCoordinateDataModel>();
 

@@ -173,7 +173,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topographers
                     double r = csoPhoenixDatFile.Distance*i;
                     // Meridians are spread evenly over a full turn, for example j = 64 of 256
                     // gives π/2.
-                    double phi = (((float) j)/((float) numberOfMeridians))*System.Math.PI*2;
+                    double phi = (((float) j)/((float) numberOfMeridians))*Math.PI*2;
 
                     // Rings at radius 5.5 or beyond are dropped, so with a spacing of 0.2, ring 27
                     // (5.4) is kept and ring 28 (5.6) is not. Missing samples, marked as NaN, are
@@ -183,7 +183,7 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topographers
                         var cylindricalCoordinateData = new CylindricalCoordinateDataModel
                         {
                             Angle = phi,
-                            Height = System.Math.Abs(z),
+                            Height = Math.Abs(z),
                             Radius = r
                         };
 

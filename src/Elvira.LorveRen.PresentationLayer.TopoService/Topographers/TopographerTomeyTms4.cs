@@ -106,13 +106,13 @@ namespace Elvira.LorveRen.PresentationLayer.TopoService.Topographers
                     throw new Exception("Topographer/Exception/ImportFileInvalid");
                 }
 
-                var result1 = GetMeasurementsData(fileDir, isRightSided, clientDataModel);
+                var result = GetMeasurementsData(fileDir, isRightSided, clientDataModel);
 
                 // Cleanup runs only after the measurements have been built. If parsing throws, the
                 // files stay and a later event can try again.
                 CleanUpDir(fileDir, isRightSided);
 
-                return result1;
+                return result;
             }
 
             return null;
